@@ -1,0 +1,12 @@
+using Android.Runtime;
+
+namespace Com.Umeng.Commonsdk.Listener
+{
+	// Metadata.xml XPath interface reference: path="/api/package[@name='com.umeng.commonsdk.listener']/interface[@name='OnGetOaidListener']"
+	[global::Android.Runtime.Register ("com/umeng/commonsdk/listener/OnGetOaidListener", "", "Com.Umeng.Commonsdk.Listener.IOnGetOaidListenerInvoker")]
+	public partial interface IOnGetOaidListener : global::Android.Runtime.IJavaObject, IDisposable, global::Java.Interop.IJavaPeerable {
+		// Metadata.xml XPath method reference: path="/api/package[@name='com.umeng.commonsdk.listener']/interface[@name='OnGetOaidListener']/method[@name='onGetOaid' and count(parameter)=1 and parameter[1][@type='java.lang.String']]"
+		[global::Android.Runtime.Register ("onGetOaid", "(Ljava/lang/String;)V", "GetOnGetOaid_Ljava_lang_String_Handler:Com.Umeng.Commonsdk.Listener.IOnGetOaidListenerInvoker, Solmetra.Share.Android")]
+		void OnGetOaid (string? p0);
+	}
+}
