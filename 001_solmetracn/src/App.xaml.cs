@@ -1,6 +1,6 @@
 using System.Net;
 using System.Web;
-using solmetra.cn.Services;
+using solmetra.cn.services;
 using solmetra.cn.ViewModels;
 using solmetra.cn.Push;
 using System.Threading.Tasks;
@@ -15,7 +15,7 @@ namespace solmetra.cn
         public static string StoreName = "";
         public static string StoreURL = "";
 
-        private WebViewPage webViewPage;
+        internal WebViewPage webViewPage;
         
         public App(
             WebViewPageViewModel webViewPageView,

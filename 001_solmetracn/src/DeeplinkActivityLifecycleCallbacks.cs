@@ -1,3 +1,5 @@
+using Android.App;
+using Android.OS;
 using Com.Umeng.Umlink;
 
 namespace solmetra.cn;

@@ -50,7 +50,7 @@ namespace solmetra.cn
             Preferences.Set("AgreedToPrivacyPolicy", true); // 记录用户同意状态
 
             // Replacing MainPage discards this page, so Back cannot return to it.
-            Application.Current.MainPage = new MainPage();
+            Application.Current.MainPage = ((App)Application.Current).webViewPage;
         }
 
         private void OnCancelClicked(object sender, EventArgs e)

@@ -1,7 +1,6 @@
 using CommunityToolkit.Maui.Alerts;
 using CommunityToolkit.Maui.Core;
 using CommunityToolkit.Mvvm.Messaging;
-using Solmetra.Pay.Alipay;
 using static Microsoft.Maui.ApplicationModel.Permissions;
 using solmetra.cn.ViewModels;
 using solmetra.cn.Push;

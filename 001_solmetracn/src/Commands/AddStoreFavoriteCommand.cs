@@ -1,7 +1,7 @@
 using System.Windows.Input;
 using solmetra.cn;
-using solmetra.cn.controls;
-using solmetra.cn.model;
+using solmetra.cn.Controls;
+using solmetra.cn.Models;
 using solmetra.cn.services;
 using solmetra.cn.ViewModels;
 using CommunityToolkit.Maui.Core;

@@ -1,7 +1,7 @@
 using CommunityToolkit.Mvvm.Messaging;
 using Microsoft.Maui.Platform;
 using System.Windows.Input;
-using solmetra.cn.controls;
+using solmetra.cn.Controls;
 using solmetra.cn.ViewModels;
 namespace solmetra.cn.Commands
 {

@@ -2,7 +2,7 @@ using System.Collections.ObjectModel;
 using System.Collections.Specialized;
 using CommunityToolkit.Mvvm.ComponentModel;
 using CommunityToolkit.Mvvm.Messaging;
-using solmetra.cn.Services;
+using solmetra.cn.services;
 
 namespace solmetra.cn.Controls;
 

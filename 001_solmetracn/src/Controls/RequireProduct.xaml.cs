@@ -6,7 +6,7 @@ public partial class RequireProduct : ContentView
 {
     public static BindableProperty RequestProductCommandProperty =
         BindableProperty.Create(nameof(RequestProductCommand), typeof(ICommand), 
-            typeof(ShareAndCart), defaultValue: null, 
+            typeof(RequireProduct), defaultValue: null, 
             defaultBindingMode: BindingMode.OneWay);
 
     public RequireProduct()

@@ -1,6 +1,5 @@
 using System.Windows.Input;
 using CommunityToolkit.Mvvm.Messaging;
-using solmetra.cn.Pages;
 
 namespace solmetra.cn.Controls;
 

@@ -1,6 +1,5 @@
 using Microsoft.Extensions.Logging;
 using Microsoft.Extensions.Options;
-using solmetra.cn.Exceptions;
 
 namespace solmetra.cn.Http;
 

@@ -2,6 +2,7 @@ using System.Text.Json;
 using CommunityToolkit.Mvvm.Messaging;
 using Microsoft.Extensions.Logging;
 using Microsoft.Extensions.Options;
+using solmetra.cn;
 
 namespace woolaalab;
 

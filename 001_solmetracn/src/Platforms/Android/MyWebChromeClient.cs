@@ -16,6 +16,7 @@ using Microsoft.Maui.ApplicationModel;
 using Microsoft.Maui.Handlers;
 using Microsoft.Maui.Platform;
 using Stream = System.IO.Stream;
+using WebView = Android.Webkit.WebView;
 
 namespace solmetra.cn.Platforms.Android
 {
@@ -133,7 +134,7 @@ namespace solmetra.cn.Platforms.Android
             if (status != PermissionStatus.Granted)
             {
                 // 请求权限
-                var webView = viewHandler.PlatformView;
+                var webView = (WebView)viewHandler.PlatformView;
                 // 获取当前活动的 Activity
                 var activity = GetActivityFromContext(webView.Context);
                 var customDialog = new AlertDialog.Builder(activity);
