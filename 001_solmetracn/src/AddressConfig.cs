@@ -3,8 +3,8 @@ namespace solmetra.cn
     public class AddressConfig
     {
         //生产
-        private static string ProdAPIAddress = "https://api.store-app.example:8180";
-        private static string ProdWebUrl = "https://www.store-app.example";
+        private static string ProdAPIAddress = Environment.GetEnvironmentVariable("APP_API_ADDRESS") ?? "https://api.store-app.example:8180";
+        private static string ProdWebUrl = Environment.GetEnvironmentVariable("APP_WEB_URL") ?? "https://www.store-app.example";
 
         //开发
         private static string DevAPIAddress = "https://api-dev.store-app.example:8180";

@@ -64,6 +64,7 @@ public static class MauiProgram
                   options.htPwd = "YOUR_HT_PASSWORD";
               });
         builder.Services.AddTransientPopup<CustomLoading, CustomLoadingViewModel>();
+        builder.Services.AddTransientPopup<CustomAlertPage, CustomAlertPageViewModel>();
        
         builder.Services.AddSingleton<IWebApiClient, WebApiClient>();
 
@@ -74,9 +75,7 @@ public static class MauiProgram
         builder.Services.AddSingleton<IPushService, PushServiceAndroid>();
         builder.Services.AddSingleton<IUmengShareService, UmengShareAndroidService>();
 
-#if ANDROID
         builder.Services.AddSingleton<IAlipayService, solmetra.cn.Platforms.Android.AlipayServiceAndroid>();
-#endif
         CustomizeWebViewHandler();
 
         var res= builder.Build();

@@ -40,6 +40,7 @@ namespace Microsoft.Maui
             ApplicationModel.PlatformExtensions.Current = this;
             base.OnCreate(savedInstanceState);
             Window = MauiApplication.Current.Application.CreateWindow(null);
+            MauiAndroidHost.AndroidPlatform.Show(Window);
             Window.Created();
             Window.Activated();
         }

@@ -1,0 +1,104 @@
+// Stand-in for what Android sets up for a MAUI app before and while it runs: the UI thread and
+// dispatcher, the Essentials implementations (through their internal setters), and handlers for
+// each shown page and its web views.
+using System.Reflection;
+using Microsoft.Maui.ApplicationModel;
+using Microsoft.Maui.ApplicationModel.DataTransfer;
+using Microsoft.Maui.Devices;
+using Microsoft.Maui.Dispatching;
+using Microsoft.Maui.Handlers;
+using Microsoft.Maui.Media;
+using Microsoft.Maui.Storage;
+
+namespace MauiAndroidHost
+{
+    public static class AndroidPlatform
+    {
+        public static UiThread Ui { get; private set; }
+        public static string DataFolder { get; private set; }
+
+        /// <summary>Starts the platform: call once, before the app is created.</summary>
+        public static void Start(string dataFolder)
+        {
+            if (Ui != null) return;
+            DataFolder = Directory.CreateDirectory(dataFolder).FullName;
+            Ui = new UiThread();
+            var dispatcher = new UiDispatcher(Ui);
+            DispatcherProvider.SetCurrent(dispatcher);
+            SetDefault(typeof(Preferences), "SetDefault", new FilePreferences(Path.Combine(DataFolder, "preferences.json")));
+            SetDefault(typeof(Clipboard), "SetDefault", new MemoryClipboard());
+            SetDefault(typeof(Launcher), "SetDefault", new PrintingLauncher());
+            SetDefault(typeof(Screenshot), "SetDefault", new WebViewScreenshot(CaptureAsync));
+            SetDefault(typeof(DeviceInfo), "SetCurrent", new PhoneDeviceInfo());
+            SetDefault(typeof(MainThread), "SetCustomImplementation", (Func<bool>)(() => Ui.IsCurrent), (Action<Action>)Ui.Post);
+        }
+
+        static void SetDefault(Type type, string setter, params object[] values) =>
+            type.GetMethod(setter, BindingFlags.Static | BindingFlags.NonPublic | BindingFlags.Public).Invoke(null, values);
+
+        /// <summary>Shows the window: its page, and each page it is given later, get handlers.</summary>
+        public static void Show(IWindow window)
+        {
+            var controlsWindow = (Window)window;
+            Attach(controlsWindow.Page);
+            controlsWindow.PropertyChanged += (s, e) =>
+            {
+                if (e.PropertyName == nameof(Window.Page)) Attach(controlsWindow.Page);
+            };
+        }
+
+        /// <summary>Gives the page a handler whose MauiContext holds the app's services, and each web view in it a Chromium one.</summary>
+        public static void Attach(Element page)
+        {
+            if (page == null) return;
+            var context = new MauiContext(IPlatformApplication.Current?.Services ?? Application.Current.Handler?.MauiContext?.Services ?? MauiApplication.Current.Services);
+            if (page is VisualElement visual && visual.Handler == null)
+            {
+                var host = new PageHost();
+                host.SetMauiContext(context);
+                visual.Handler = host;
+            }
+            foreach (var webView in Descendants(page).OfType<WebView>().Where(w => w.Handler == null))
+            {
+                var handler = new ChromiumWebViewHandler(Ui);
+                handler.SetMauiContext(context);
+                webView.Handler = handler;
+            }
+        }
+
+        public static IEnumerable<Element> Descendants(Element element)
+        {
+            yield return element;
+            foreach (var child in ((IVisualTreeElement)element).GetVisualChildren().OfType<Element>())
+                foreach (var d in Descendants(child))
+                    yield return d;
+        }
+
+        /// <summary>Whether the element and all its parents are visible.</summary>
+        public static bool IsShown(Element element)
+        {
+            for (var e = element; e != null; e = e.Parent)
+                if (e is VisualElement v && !v.IsVisible) return false;
+            return true;
+        }
+
+        /// <summary>The topmost visible web view of the shown page.</summary>
+        public static ChromiumWebViewHandler TopWebView()
+        {
+            var page = (Application.Current?.Windows.FirstOrDefault())?.Page;
+            return page == null ? null : Descendants(page).OfType<WebView>().Where(IsShown).Select(w => w.Handler).OfType<ChromiumWebViewHandler>().LastOrDefault();
+        }
+
+        static async Task<byte[]> CaptureAsync()
+        {
+            var webView = await Ui.Invoke(TopWebView);
+            return webView == null ? Array.Empty<byte>() : await webView.ScreenshotAsync();
+        }
+
+        sealed class PageHost : ViewHandler<IView, object>
+        {
+            public PageHost() : base(new PropertyMapper<IView, PageHost>()) { }
+            protected override object CreatePlatformView() => new object();
+        }
+    }
+}
