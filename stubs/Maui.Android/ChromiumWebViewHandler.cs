@@ -49,8 +49,9 @@ namespace MauiAndroidHost
 
     public class ChromiumWebViewHandler : WebViewHandler, IWebViewDelegate
     {
-        // Cancels every navigation to a non-web url (custom schemes) in the page and reports it, and
-        // opens target=_blank links and window.open in the same view, as Android's WebView does.
+        // Every navigation the page starts (link, script, target=_blank, window.open, custom scheme)
+        // is held in the page and reported, so that the app decides while the page it leaves is still
+        // there, as Android's shouldOverrideUrlLoading does. Web urls the app allows are then loaded.
         const string NavigationScript = """
             (() => {
               const web = /^(https?|about|data|blob|javascript):/i;
@@ -58,7 +59,9 @@ namespace MauiAndroidHost
               const go = u => { const url = new URL(u, location.href).href; if (web.test(url)) location.href = url; else report(url); };
               if (window.navigation) navigation.addEventListener('navigate', e => {
                 const u = e.destination.url;
-                if (!web.test(u) && e.cancelable) { e.preventDefault(); report(u); }
+                if (!e.cancelable || e.destination.sameDocument || e.formData || e.downloadRequest != null) return;
+                if (web.test(u) && !/^https?:/i.test(u)) return;
+                e.preventDefault(); report(u);
               });
               document.addEventListener('click', e => {
                 const a = e.target instanceof Element ? e.target.closest('a[href]') : null;
@@ -86,13 +89,19 @@ namespace MauiAndroidHost
             new(WebViewHandler.CommandMapper)
             {
                 [nameof(IWebView.EvaluateJavaScriptAsync)] = (h, v, a) => ((ChromiumWebViewHandler)h).Evaluate((EvaluateJavaScriptAsyncRequest)a),
-                [nameof(IWebView.Eval)] = (h, v, a) => ((ChromiumWebViewHandler)h).Run(p => p.Client.SendAsync("Runtime.evaluate", new { expression = (string)a })),
+                [nameof(IWebView.Eval)] = (h, v, a) => ((ChromiumWebViewHandler)h).Now(p => p.Client.SendAsync("Runtime.evaluate", new { expression = (string)a })),
                 [nameof(IWebView.GoBack)] = (h, v, a) => ((ChromiumWebViewHandler)h).Run(p => ((ChromiumWebViewHandler)h).GoHistory(p, -1)),
                 [nameof(IWebView.GoForward)] = (h, v, a) => ((ChromiumWebViewHandler)h).Run(p => ((ChromiumWebViewHandler)h).GoHistory(p, 1)),
-                [nameof(IWebView.Reload)] = (h, v, a) => ((ChromiumWebViewHandler)h).Run(p => p.Client.SendAsync("Page.reload", null, false)),
+                [nameof(IWebView.Reload)] = (h, v, a) => ((ChromiumWebViewHandler)h).Run(p =>
+                {
+                    ((ChromiumWebViewHandler)h).Allow(p.Url);
+                    return Start(p.Client.SendAsync("Page.reload"));
+                }),
             };
 
         readonly UiThread ui;
+        readonly List<Task> evaluations = new();
+        readonly List<string> allowed = new();
         Task queue = Task.CompletedTask;
 
         public ChromiumWebViewHandler(UiThread ui) : base(Mapper, CommandMapper) { this.ui = ui; }
@@ -123,7 +132,7 @@ namespace MauiAndroidHost
             page.FrameNavigated += (s, e) => { if (e.Frame == page.MainFrame) _ = UpdateCanGoBack(page); };
             await page.ExposeFunctionAsync<string, bool>("__appNavigate", url =>
             {
-                ui.Post(() => VirtualView?.Navigating(WebNavigationEvent.NewPage, url));
+                _ = DecideAsync(page, url);
                 return true;
             });
             await page.EvaluateExpressionOnNewDocumentAsync(NavigationScript);
@@ -142,29 +151,49 @@ namespace MauiAndroidHost
             return page;
         }
 
-        /// <summary>Android's shouldOverrideUrlLoading: every main-frame http(s) load asks the app first.</summary>
+        /// <summary>A navigation the page started: the app decides, then an allowed web url loads.</summary>
+        async Task DecideAsync(IPage page, string url)
+        {
+            if (await ui.Invoke(() => VirtualView?.Navigating(WebNavigationEvent.NewPage, url) ?? true)) return;
+            if (url.StartsWith("http", StringComparison.OrdinalIgnoreCase)) await LoadAsync(page, url);
+        }
+
+        /// <summary>Loads the url once the scripts the app ran on the page it leaves have answered.</summary>
+        async Task LoadAsync(IPage page, string url)
+        {
+            Task[] pending;
+            lock (evaluations) pending = evaluations.ToArray();
+            await Task.WhenAny(Task.WhenAll(pending), Task.Delay(3000));
+            Allow(url);
+            await Start(page.Client.SendAsync("Page.navigate", new { url }));
+        }
+
+        void Allow(string url)
+        {
+            lock (allowed) allowed.Add(url.Split('#')[0]);
+        }
+
+        /// <summary>
+        /// Main-frame loads that no decision was asked for yet (redirects, form posts, reloads from
+        /// scripts) ask the app here; the ones it allowed already go on.
+        /// </summary>
         async Task OnRequestPausedAsync(IPage page, JsonElement e)
         {
             var requestId = e.GetProperty("requestId").GetString();
-            try
+            var url = e.GetProperty("request").GetProperty("url").GetString();
+            string target = null;
+            if (e.GetProperty("frameId").GetString() != page.MainFrame?.Id)
+                target = null;
+            else if (!e.TryGetProperty("responseStatusCode", out var status))
             {
-                var url = e.GetProperty("request").GetProperty("url").GetString();
-                var cancel = false;
-                if (e.GetProperty("frameId").GetString() == page.MainFrame?.Id)
-                {
-                    if (!e.TryGetProperty("responseStatusCode", out var status))
-                        cancel = await ui.Invoke(() => VirtualView?.Navigating(WebNavigationEvent.NewPage, url) ?? false);
-                    else if (status.GetInt32() is >= 300 and < 400 && Location(e) is string location)
-                        cancel = await ui.Invoke(() => VirtualView?.Navigating(WebNavigationEvent.NewPage, new Uri(new Uri(url), location).AbsoluteUri) ?? false);
-                }
-                if (cancel)
-                    await page.Client.SendAsync("Fetch.failRequest", new { requestId, errorReason = "Aborted" });
-                else
-                    await page.Client.SendAsync("Fetch.continueRequest", new { requestId });
+                lock (allowed) target = allowed.Remove(url.Split('#')[0]) ? null : url;
             }
-            catch (Exception ex) when (ex is PuppeteerException or ObjectDisposedException)
-            {
-            }
+            else if (status.GetInt32() is >= 300 and < 400 && Location(e) is string location)
+                target = new Uri(new Uri(url), location).AbsoluteUri;
+            var cancel = target != null && await ui.Invoke(() => VirtualView?.Navigating(WebNavigationEvent.NewPage, target) ?? false);
+            Now(p => cancel
+                ? p.Client.SendAsync("Fetch.failRequest", new { requestId, errorReason = "Aborted" })
+                : p.Client.SendAsync("Fetch.continueRequest", new { requestId }));
         }
 
         static string Location(JsonElement e) =>
@@ -191,8 +220,9 @@ namespace MauiAndroidHost
             var history = (await page.Client.SendAsync("Page.getNavigationHistory")).Value;
             var index = history.GetProperty("currentIndex").GetInt32() + step;
             var entries = history.GetProperty("entries");
-            if (index >= 0 && index < entries.GetArrayLength())
-                await page.Client.SendAsync("Page.navigateToHistoryEntry", new { entryId = entries[index].GetProperty("id").GetInt32() }, false);
+            if (index < 0 || index >= entries.GetArrayLength()) return;
+            Allow(entries[index].GetProperty("url").GetString());
+            await Start(page.Client.SendAsync("Page.navigateToHistoryEntry", new { entryId = entries[index].GetProperty("id").GetInt32() }));
         }
 
         /// <summary>Runs the operation on the page, after the ones asked for before it.</summary>
@@ -207,24 +237,40 @@ namespace MauiAndroidHost
                 }).Unwrap();
         }
 
+        /// <summary>Runs the operation on the page at once (once the page exists), beside the queued ones.</summary>
+        void Now(Func<IPage, Task> operation)
+        {
+            async Task RunAsync()
+            {
+                try { await operation(await View.Page); }
+                catch (Exception e) { Console.Error.WriteLine($"[webview] {e.Message}"); }
+            }
+            _ = RunAsync();
+        }
+
+        void Evaluate(EvaluateJavaScriptAsyncRequest request)
+        {
+            var done = request.Task;
+            lock (evaluations) evaluations.Add(done);
+            done.ContinueWith(t => { lock (evaluations) evaluations.Remove(t); });
+            Now(page => EvaluateAsync(page, request));
+        }
+
         /// <summary>Android's evaluateJavascript: the result as raw JSON, "null" for undefined or an error.</summary>
-        void Evaluate(EvaluateJavaScriptAsyncRequest request) => Run(async page =>
+        static async Task EvaluateAsync(IPage page, EvaluateJavaScriptAsyncRequest request)
         {
             for (var attempt = 0; ; attempt++)
             {
                 try
                 {
-                    var answer = (await page.Client.SendAsync("Runtime.evaluate", new { expression = request.Script, returnByValue = true })).Value;
-                    var result = answer.GetProperty("result");
-                    request.SetResult(answer.TryGetProperty("exceptionDetails", out _) || !result.TryGetProperty("value", out var value)
-                        ? "null"
-                        : JsonSerializer.Serialize(value, RawJson));
+                    var value = await page.MainFrame.EvaluateExpressionAsync<JsonElement>(request.Script);
+                    request.SetResult(value.ValueKind == JsonValueKind.Undefined ? "null" : JsonSerializer.Serialize(value, RawJson));
                     return;
                 }
-                catch (PuppeteerException) when (attempt < 100)
+                catch (PuppeteerException e) when (attempt < 200 && e.Message.Contains("context was destroyed"))
                 {
                     // A navigation in flight has no context to run in yet: wait it out.
-                    await Task.Delay(100);
+                    await Task.Delay(50);
                 }
                 catch (Exception)
                 {
@@ -232,10 +278,21 @@ namespace MauiAndroidHost
                     return;
                 }
             }
-        });
+        }
 
-        void IWebViewDelegate.LoadUrl(string url) =>
-            Run(p => p.Client.SendAsync("Page.navigate", new { url }, false));
+        /// <summary>MAUI's LoadUrl on Android: the app is asked first, then the url loads.</summary>
+        void IWebViewDelegate.LoadUrl(string url)
+        {
+            if (VirtualView?.Navigating(WebNavigationEvent.NewPage, url) == true) return;
+            Run(p => LoadAsync(p, url));
+        }
+
+        /// <summary>Starts a navigation without waiting for it: it goes on once the app has decided on it.</summary>
+        static Task Start(Task navigation)
+        {
+            navigation.ContinueWith(t => Console.Error.WriteLine($"[webview] {t.Exception?.InnerException?.Message}"), TaskContinuationOptions.OnlyOnFaulted);
+            return Task.CompletedTask;
+        }
 
         void IWebViewDelegate.LoadHtml(string html, string baseUrl) =>
             Run(p => p.SetContentAsync(string.IsNullOrEmpty(baseUrl) ? html ?? "" : $"<base href=\"{baseUrl}\">{html}"));
