@@ -40,6 +40,7 @@ namespace MauiAndroidHost
         public static void Show(IWindow window)
         {
             var controlsWindow = (Window)window;
+            window.FrameChanged(new Rect(0, 0, ScreenWidth, ScreenHeight));
             Attach(controlsWindow.Page);
             controlsWindow.PropertyChanged += (s, e) =>
             {
@@ -74,11 +75,15 @@ namespace MauiAndroidHost
                     yield return d;
         }
 
-        /// <summary>Whether the element and all its parents are visible.</summary>
+        /// <summary>The phone's screen, in device-independent units.</summary>
+        public const double ScreenWidth = 412, ScreenHeight = 915;
+
+        /// <summary>Whether the element and all its parents are visible and not moved off the screen.</summary>
         public static bool IsShown(Element element)
         {
             for (var e = element; e != null; e = e.Parent)
-                if (e is VisualElement v && !v.IsVisible) return false;
+                if (e is VisualElement v && (!v.IsVisible || Math.Abs(v.TranslationX) >= ScreenWidth || Math.Abs(v.TranslationY) >= ScreenHeight))
+                    return false;
             return true;
         }
 

@@ -272,6 +272,11 @@ namespace MauiAndroidHost
                     // A navigation in flight has no context to run in yet: wait it out.
                     await Task.Delay(50);
                 }
+                catch (Exception e) when (page.IsClosed || e.Message.Contains(" closed", StringComparison.OrdinalIgnoreCase))
+                {
+                    // A closed web view answers no more scripts.
+                    return;
+                }
                 catch (Exception)
                 {
                     request.SetResult("null");
