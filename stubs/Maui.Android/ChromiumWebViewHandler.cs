@@ -26,7 +26,10 @@ namespace MauiAndroidHost
                     [
                         "--no-sandbox", "--disable-gpu", "--disable-quic", "--no-first-run",
                         "--disable-background-networking", "--disable-component-update", "--disable-sync",
-                        "--user-data-dir=" + Directory.CreateTempSubdirectory("chromium-").FullName,
+                        // The web view's data (cookies too) stays in the app's data folder, as on a phone.
+                        "--user-data-dir=" + (AndroidPlatform.DataFolder == null
+                            ? Directory.CreateTempSubdirectory("chromium-").FullName
+                            : Path.Combine(AndroidPlatform.DataFolder, "webview")),
                         "--disable-features=BackForwardCache",
                     ],
                 });
