@@ -84,7 +84,9 @@ namespace MauiAndroidHost
                 [nameof(IWebView.UserAgent)] = (h, v) => ((ChromiumWebViewHandler)h).Run(p => p.SetUserAgentAsync(v.UserAgent ?? "")),
                 [nameof(IWebView.Cookies)] = (h, v) =>
                 {
-                    if (v.Cookies == null) ((ChromiumWebViewHandler)h).Run(p => p.Client.SendAsync("Network.clearBrowserCookies"));
+                    // Set to null after the view is shown, the web view's cookies are cleared.
+                    if (v.Cookies == null && ((ChromiumWebViewHandler)h).shown)
+                        ((ChromiumWebViewHandler)h).Run(p => p.Client.SendAsync("Network.clearBrowserCookies"));
                 },
             };
 
@@ -106,6 +108,7 @@ namespace MauiAndroidHost
         readonly List<Task> evaluations = new();
         readonly List<string> allowed = new();
         Task queue = Task.CompletedTask;
+        bool shown;
 
         public ChromiumWebViewHandler(UiThread ui) : base(Mapper, CommandMapper) { this.ui = ui; }
 
@@ -113,6 +116,12 @@ namespace MauiAndroidHost
 
         /// <summary>The url the page shows now.</summary>
         public string Url => View.Page.IsCompletedSuccessfully ? View.Page.Result.Url : null;
+
+        public override void SetVirtualView(IView view)
+        {
+            base.SetVirtualView(view);
+            shown = true;
+        }
 
         protected override object CreatePlatformView() => new ChromiumView(OpenPageAsync(VirtualView?.UserAgent));
 

@@ -33,6 +33,8 @@ var stores = new[]
 
 bool OnPort(HttpContext c, Uri uri) => c.Connection.LocalPort == uri.Port;
 string Member(HttpContext c) => c.Request.Cookies["htMberId"] ?? "";
+// Login cookies last a month, so a phone keeps them across restarts.
+CookieOptions LoginCookie() => new() { Path = "/", Expires = DateTimeOffset.UtcNow.AddDays(30) };
 IResult Html(string title, string body, string head = "") => Results.Content(
     $"<!DOCTYPE html><html><head><meta charset=\"utf-8\"><meta name=\"viewport\" content=\"width=device-width\"><title>{WebUtility.HtmlEncode(title)}</title>{head}</head><body>{body}</body></html>",
     "text/html; charset=utf-8");
@@ -62,8 +64,8 @@ web.MapGet("/", (HttpContext c) =>
 
 web.MapGet("/login", (HttpContext c, string id) =>
 {
-    c.Response.Cookies.Append("htMberId", id, new CookieOptions { Path = "/" });
-    c.Response.Cookies.Append("sId", "S" + id, new CookieOptions { Path = "/" });
+    c.Response.Cookies.Append("htMberId", id, LoginCookie());
+    c.Response.Cookies.Append("sId", "S" + id, LoginCookie());
     return Html("登录成功", $"<p>会员 {id} 已登录</p><a id=\"home\" href=\"/\">首页</a>");
 });
 
@@ -76,8 +78,8 @@ web.MapGet("/logout", (HttpContext c) =>
 
 web.MapGet("/wechatlogin", (HttpContext c, string uid, string name) =>
 {
-    c.Response.Cookies.Append("htMberId", uid, new CookieOptions { Path = "/" });
-    c.Response.Cookies.Append("sId", "S" + uid, new CookieOptions { Path = "/" });
+    c.Response.Cookies.Append("htMberId", uid, LoginCookie());
+    c.Response.Cookies.Append("sId", "S" + uid, LoginCookie());
     return Html("欢迎", $"<p id=\"welcome\">欢迎 {WebUtility.HtmlEncode(name)}</p>");
 });
 
