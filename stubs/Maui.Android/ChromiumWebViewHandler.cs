@@ -314,8 +314,21 @@ namespace MauiAndroidHost
         void IWebViewDelegate.LoadHtml(string html, string baseUrl) =>
             Run(p => p.SetContentAsync(string.IsNullOrEmpty(baseUrl) ? html ?? "" : $"<base href=\"{baseUrl}\">{html}"));
 
-        /// <summary>The device's click: a real mouse click on the first element the selector finds.</summary>
-        public async Task ClickAsync(string selector) => await (await View.Page).ClickAsync(selector);
+        /// <summary>The device's click: a real mouse click where the first element the selector finds is.</summary>
+        public async Task ClickAsync(string selector)
+        {
+            var page = await View.Page;
+            var at = await page.EvaluateFunctionAsync<decimal[]>("""
+                s => {
+                  const e = document.querySelector(s);
+                  if (!e) return null;
+                  e.scrollIntoView({ block: 'center' });
+                  const r = e.getBoundingClientRect();
+                  return [r.x + r.width / 2, r.y + r.height / 2];
+                }
+                """, selector) ?? throw new InvalidOperationException($"No node found for selector: {selector}");
+            await page.Mouse.ClickAsync(at[0], at[1]);
+        }
 
         public async Task<byte[]> ScreenshotAsync() => await (await View.Page).ScreenshotDataAsync();
 

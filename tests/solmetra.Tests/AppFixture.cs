@@ -12,8 +12,9 @@ namespace solmetra.Tests;
 /// </summary>
 public sealed class AppFixture : IAsyncLifetime
 {
-    public const string Site = "http://127.0.0.2";
-    public const string Api = "http://127.0.0.2:8190";
+    // The site's host is a name, as the app's <host>://page= links need; port 80, as its url has none.
+    public const string Site = "http://localhost";
+    public const string Api = "http://localhost:8190";
     public const string Shop = "http://127.0.0.3:8191";
 
     static AppFixture()
@@ -49,7 +50,7 @@ public sealed class AppFixture : IAsyncLifetime
 
     static bool Listening(int port)
     {
-        try { using var c = new TcpClient("127.0.0.2", port); return true; } catch { return false; }
+        try { using var c = new TcpClient("localhost", port); return true; } catch { return false; }
     }
 
     /// <summary>What the device printed (toasts, push, share, launcher) since the last call.</summary>

@@ -22,6 +22,6 @@ public class OnTopbarCloseButtonCommand : ICommand
     {
         _viewModel.ShowAddCartSuccessPopup = false;
 
-        _viewModel.HtWebView.Source = AddressConfig.WebUrl + "/store";
+        _viewModel.CurrentURL = new UrlWebViewSource { Url = AddressConfig.WebUrl + "/store" };
     }
 }
