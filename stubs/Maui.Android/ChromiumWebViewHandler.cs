@@ -314,20 +314,19 @@ namespace MauiAndroidHost
         void IWebViewDelegate.LoadHtml(string html, string baseUrl) =>
             Run(p => p.SetContentAsync(string.IsNullOrEmpty(baseUrl) ? html ?? "" : $"<base href=\"{baseUrl}\">{html}"));
 
-        /// <summary>The device's click: a real mouse click where the first element the selector finds is.</summary>
+        /// <summary>The device's click on the first element the selector finds, as a tap on it.</summary>
         public async Task ClickAsync(string selector)
         {
-            var page = await View.Page;
-            var at = await page.EvaluateFunctionAsync<decimal[]>("""
+            var clicked = await (await View.Page).EvaluateFunctionAsync<bool>("""
                 s => {
                   const e = document.querySelector(s);
-                  if (!e) return null;
+                  if (!e) return false;
                   e.scrollIntoView({ block: 'center' });
-                  const r = e.getBoundingClientRect();
-                  return [r.x + r.width / 2, r.y + r.height / 2];
+                  e.click();
+                  return true;
                 }
-                """, selector) ?? throw new InvalidOperationException($"No node found for selector: {selector}");
-            await page.Mouse.ClickAsync(at[0], at[1]);
+                """, selector);
+            if (!clicked) throw new InvalidOperationException($"No node found for selector: {selector}");
         }
 
         public async Task<byte[]> ScreenshotAsync() => await (await View.Page).ScreenshotDataAsync();

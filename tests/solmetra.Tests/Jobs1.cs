@@ -147,6 +147,7 @@ public partial class Jobs(AppFixture app) : OnDevice(app)
 
         await OpenStorePage("3", "/shop3/", "#item", "/shop3/item?id=7");
         await UntilScreen("button 加入购物车");
+        await AppFixture.Until(async () => await Js("typeof observeBuyButtons") == "function");
         await Click("#add-to-cart-button");
         await UntilScreen("button 我知道了");
         await Tap("我知道了");

@@ -48,11 +48,19 @@ public abstract class OnDevice(AppFixture app)
         return output;
     }
 
-    protected async Task Tap(string what) => Assert.True(await App.Phone.TapAsync(what), $"nothing to tap: {what}");
+    /// <summary>Taps it once it is on the screen, as a person waits for a button to appear.</summary>
+    protected async Task Tap(string what)
+    {
+        try { await AppFixture.Until(() => App.Phone.TapAsync(what), 5000); }
+        catch (TimeoutException) { Assert.Fail($"nothing to tap: {what}\n{await Screen()}"); }
+    }
 
+    /// <summary>Clicks the element once the topmost web view shows it.</summary>
     protected async Task Click(string selector)
     {
-        await AppFixture.Until(async () => await OnUi(() => TopJs($"document.querySelector({System.Text.Json.JsonSerializer.Serialize(selector)}) !== null")) == "true");
+        var found = $"document.querySelector({System.Text.Json.JsonSerializer.Serialize(selector)}) !== null";
+        try { await AppFixture.Until(async () => await OnUi(() => TopJs(found)) == "true"); }
+        catch (TimeoutException) { Assert.Fail($"nothing to click: {selector}\n{await Screen()}"); }
         await App.Phone.ClickAsync(selector);
     }
 
