@@ -8,7 +8,9 @@ using Microsoft.Maui.Devices;
 using Microsoft.Maui.Dispatching;
 using Microsoft.Maui.Handlers;
 using Microsoft.Maui.Media;
+using Microsoft.Maui.Controls.Internals;
 using Microsoft.Maui.Storage;
+using Microsoft.Extensions.DependencyInjection;
 
 namespace MauiAndroidHost
 {
@@ -40,6 +42,9 @@ namespace MauiAndroidHost
         public static void Show(IWindow window)
         {
             var controlsWindow = (Window)window;
+            var host = new WindowHost();
+            host.SetMauiContext(new MauiContext(new PlatformServices(MauiApplication.Current.Services)));
+            controlsWindow.Handler = host;
             window.FrameChanged(new Rect(0, 0, ScreenWidth, ScreenHeight));
             Attach(controlsWindow.Page);
             controlsWindow.PropertyChanged += (s, e) =>
@@ -98,6 +103,36 @@ namespace MauiAndroidHost
         {
             var webView = await Ui.Invoke(TopWebView);
             return webView == null ? Array.Empty<byte>() : await webView.ScreenshotAsync();
+        }
+
+        /// <summary>The alerts the app shows, until they are answered (the device shows and taps them).</summary>
+        public static List<(AlertArguments Alert, TaskCompletionSource<bool> Answer)> Alerts { get; } = new();
+
+        static Task<bool> ShowAlert(Page page, AlertArguments alert)
+        {
+            Console.WriteLine($"[alert] {alert.Title}: {alert.Message} [{alert.Accept}|{alert.Cancel}]");
+            var answer = new TaskCompletionSource<bool>();
+            lock (Alerts) Alerts.Add((alert, answer));
+            answer.Task.ContinueWith(_ => { lock (Alerts) Alerts.RemoveAll(a => a.Answer == answer); });
+            return answer.Task;
+        }
+
+        /// <summary>The app's services, and the alert dialog that Android shows for MAUI.</summary>
+        sealed class PlatformServices(IServiceProvider services) : IServiceProvider, IKeyedServiceProvider
+        {
+            public object GetService(Type serviceType) => services.GetService(serviceType);
+            public object GetKeyedService(Type serviceType, object serviceKey) =>
+                "Microsoft.Maui.Controls.DisplayAlert".Equals(serviceKey) && serviceType == typeof(Func<Page, AlertArguments, Task<bool>>)
+                    ? (Func<Page, AlertArguments, Task<bool>>)ShowAlert
+                    : (services as IKeyedServiceProvider)?.GetKeyedService(serviceType, serviceKey);
+            public object GetRequiredKeyedService(Type serviceType, object serviceKey) =>
+                GetKeyedService(serviceType, serviceKey) ?? throw new InvalidOperationException($"No service {serviceType}");
+        }
+
+        sealed class WindowHost : ElementHandler<IWindow, object>
+        {
+            public WindowHost() : base(new PropertyMapper<IWindow, WindowHost>()) { }
+            protected override object CreatePlatformElement() => new object();
         }
 
         sealed class PageHost : ViewHandler<IView, object>

@@ -74,6 +74,9 @@ public sealed class Phone
             }
             else screen.AppendLine(line);
         }
+        lock (AndroidPlatform.Alerts)
+            foreach (var (alert, _) in AndroidPlatform.Alerts)
+                screen.AppendLine($"alert {alert.Title}: {alert.Message}\n  button {alert.Accept}\n  button {alert.Cancel}");
         foreach (var popup in Popup.Opened)
         {
             screen.AppendLine($"popup {popup.GetType().Name}");
@@ -92,6 +95,13 @@ public sealed class Phone
     /// <summary>Taps the topmost visible button, image button or tappable element with that text, name or image.</summary>
     public Task<bool> TapAsync(string what) => AndroidPlatform.Ui.Invoke(() =>
     {
+        lock (AndroidPlatform.Alerts)
+            if (AndroidPlatform.Alerts.LastOrDefault() is { Alert: not null } open)
+            {
+                if (what != open.Alert.Accept && what != open.Alert.Cancel) return false;
+                open.Answer.TrySetResult(what == open.Alert.Accept);
+                return true;
+            }
         var popup = Popup.Opened.LastOrDefault();
         var candidates = popup != null
             ? AndroidPlatform.Descendants(popup).Where(AndroidPlatform.IsShown)
