@@ -80,12 +80,6 @@ public partial class Jobs
     /// <summary>A second main view model and page, for the screens that take one (as their callers would make).</summary>
     async Task<WebViewPageViewModel> SecondViewModel() => await OnUi(() => ActivatorUtilities.CreateInstance<WebViewPageViewModel>(Services));
 
-    async Task RestoreMainPage(WebViewPage main)
-    {
-        Services.GetRequiredService<IAPIService>().SetViewModel((WebViewPageViewModel)main.BindingContext);
-        await OnUi(() => Application.Current.Windows[0].Page = main);
-        await AppFixture.Until(async () => (await Screen()).Contains($"HTWebView {Site}"));
-    }
 
     /// <summary>Selects the tab, and the shell tells of its navigation, as it does once a platform has switched.</summary>
     static Task SelectTab(Shell shell, string title) => OnUi(() =>
@@ -99,7 +93,6 @@ public partial class Jobs
     public async Task Job16_y_app_shell_tabs_send_their_url_and_the_upload_tab_requests_a_product()
     {
         await Home();
-        var main = Page;
         var second = await SecondViewModel();
         var shell = await OnUi(() => new AppShell(new WebViewPage(second, Services.GetRequiredService<solmetra.cn.Push.IPushService>(), Services.GetRequiredService<solmetra.cn.Share.IUmengShareService>())));
         Services.GetRequiredService<IAPIService>().SetViewModel(Vm);
@@ -113,7 +106,6 @@ public partial class Jobs
         await Tap("确定");
         Assert.Empty(Popup.Opened);
         await SelectTab(shell, "首页");
-        await RestoreMainPage(main);
     }
 
     [Fact]
@@ -136,6 +128,7 @@ public partial class Jobs
         await AppFixture.Until(() => Task.FromResult(web.CanGoBack));
         Assert.True(await App.Phone.BackAsync());
         await UntilScreen($"HTWebView {Shop}/shop2/ ");
-        await RestoreMainPage(main);
+        Services.GetRequiredService<IAPIService>().SetViewModel((WebViewPageViewModel)main.BindingContext);
+        await OnUi(() => Application.Current.Windows[0].Page = main);
     }
 }
