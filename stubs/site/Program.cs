@@ -143,11 +143,11 @@ shopPages.MapGet("/amazon/dp/{id}", async (HttpContext c, string id) =>
 {
     if (c.Request.Query.ContainsKey("slow"))
     {
-        // Headers and the page come at once, the rest of it only after 10 s, so it stays loading.
+        // Headers and the page come at once, the rest of it only after 15 s, so it stays loading.
         c.Response.ContentType = "text/html; charset=utf-8";
         await c.Response.WriteAsync($"<!DOCTYPE html><html><head><meta charset=\"utf-8\"><title>Slow Widget</title></head><body>{Product("Slow Widget", "1", AmazonLocation)}");
         await c.Response.Body.FlushAsync();
-        await Task.Delay(10_000, c.RequestAborted).ContinueWith(_ => { });
+        await Task.Delay(15_000, c.RequestAborted).ContinueWith(_ => { });
         await c.Response.WriteAsync("</body></html>");
         return Results.Empty;
     }

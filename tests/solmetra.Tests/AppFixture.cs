@@ -39,7 +39,7 @@ public sealed class AppFixture : IAsyncLifetime
         start.Environment["API_URL"] = Api;
         start.Environment["SHOP_URL"] = Shop;
         site = Process.Start(start);
-        for (var i = 0; i < 100 && !Listening(8190); i++) await Task.Delay(100);
+        for (var i = 0; i < 300 && !Listening(8190); i++) await Task.Delay(100);
 
         Console.SetOut(tap);
         var data = Directory.CreateTempSubdirectory("device-").FullName;
