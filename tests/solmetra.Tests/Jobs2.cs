@@ -68,6 +68,8 @@ public partial class Jobs
         await Tap("favorite.png");
         await UntilOutput("[toast] 收藏成功");
         Assert.Contains("image  favorite.png #FBA628", await Screen());
+        await OpenStorePage("2", "/shop2/");
+        Assert.Contains("image  favorite.png #FBA628", await Screen());
         await Tap("favorite.png");
         await UntilOutput("[toast] 取消收藏成功");
         Assert.Contains("image  favorite.png #DCDCDC", await Screen());
