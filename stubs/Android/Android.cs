@@ -54,7 +54,6 @@ namespace Android.Content
         public const string ActionMain = "android.intent.action.MAIN";
         public const string CategoryDefault = "android.intent.category.DEFAULT";
         public const string CategoryBrowsable = "android.intent.category.BROWSABLE";
-        public const string CategoryLauncher = "android.intent.category.LAUNCHER";
 
         public Intent(string action) { Action = action; }
         public Intent(string action, Android.Net.Uri data) { Action = action; Data = data; }
@@ -185,7 +184,6 @@ namespace Android.App
         public Activity() : base(Application.Context) { }
         public Intent Intent { get; set; }
         public Application Application => Application.Context as Application;
-        public bool IsFinishing { get; private set; }
 
         IEnumerable<Application.IActivityLifecycleCallbacks> Callbacks =>
             Application?.callbacks.ToArray() ?? Array.Empty<Application.IActivityLifecycleCallbacks>();
@@ -198,19 +196,16 @@ namespace Android.App
         protected virtual void OnResume() { foreach (var c in Callbacks) c.OnActivityResumed(this); }
         protected virtual void OnPause() { foreach (var c in Callbacks) c.OnActivityPaused(this); }
         protected virtual void OnStop() { foreach (var c in Callbacks) c.OnActivityStopped(this); }
-        protected virtual void OnDestroy() { foreach (var c in Callbacks) c.OnActivityDestroyed(this); }
         protected virtual void OnNewIntent(Intent intent) { }
         protected virtual void OnActivityResult(int requestCode, Result resultCode, Intent data) { }
 
-        public void Finish() => IsFinishing = true;
+        public void Finish() { }
         public void StartActivityForResult(Intent intent, int requestCode) { }
 
         // The host (the device) drives the lifecycle through these, as Android's ActivityThread does.
         public void PerformCreate(Bundle savedInstanceState) { OnCreate(savedInstanceState); OnStart(); OnResume(); }
         public void PerformNewIntent(Intent intent) { OnPause(); OnNewIntent(intent); OnResume(); }
         public void PerformStop() { OnPause(); OnStop(); }
-        public void PerformRestart() { OnStart(); OnResume(); }
-        public void PerformDestroy() => OnDestroy();
     }
 
     public class Service : ContextWrapper { }
