@@ -182,8 +182,12 @@ namespace MauiAndroidHost
 
         void Allow(string url)
         {
-            lock (allowed) allowed.Add(url.Split('#')[0]);
+            lock (allowed) allowed.Add(Key(url));
         }
+
+        /// <summary>The url as the browser requests it: no fragment, normalised.</summary>
+        static string Key(string url) =>
+            Uri.TryCreate(url.Split('#')[0], UriKind.Absolute, out var uri) ? uri.AbsoluteUri : url;
 
         /// <summary>
         /// Main-frame loads that no decision was asked for yet (redirects, form posts, reloads from
@@ -198,7 +202,7 @@ namespace MauiAndroidHost
                 target = null;
             else if (!e.TryGetProperty("responseStatusCode", out var status))
             {
-                lock (allowed) target = allowed.Remove(url.Split('#')[0]) ? null : url;
+                lock (allowed) target = allowed.Remove(Key(url)) ? null : url;
             }
             else if (status.GetInt32() is >= 300 and < 400 && Location(e) is string location)
                 target = new Uri(new Uri(url), location).AbsoluteUri;
