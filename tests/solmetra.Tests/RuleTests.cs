@@ -101,16 +101,17 @@ public class DeviceProcessTests
     }
 
     [Fact]
-    public async Task Declining_consent_ends_the_app_and_agreeing_is_kept_across_a_restart()
+    public async Task Declining_consent_ends_the_app_and_agreeing_and_the_login_are_kept_across_a_restart()
     {
         var data = Directory.CreateTempSubdirectory("device-").FullName;
         var (code, output) = await Run(data, "wait 3000\ntap 不同意\nwait 30000\nscreen\n", "--fresh");
         Assert.Equal(0, code);
         Assert.DoesNotContain("page WebViewPage", output);
-        await Run(data, "wait 3000\ntap 同意\nquit\n");
-        (code, output) = await Run(data, "wait 3000\nscreen\nquit\n");
+        await Run(data, "wait 3000\ntap 同意\nclick #login\nwait 1500\nquit\n");
+        (code, output) = await Run(data, "wait 3000\nscreen\nclick #member\nquit\n");
         Assert.Contains("[push] badge 0", output);
         Assert.DoesNotContain("button 同意", output);
+        Assert.Contains("[device] clicked #member", output);
     }
 
     [Fact]
