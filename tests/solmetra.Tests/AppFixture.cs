@@ -31,10 +31,7 @@ public sealed class AppFixture : IAsyncLifetime
 
     public async Task InitializeAsync()
     {
-        var root = AppContext.BaseDirectory;
-        while (!File.Exists(Path.Combine(root, "solmetra.sln"))) root = Path.GetDirectoryName(root);
-        var siteDll = Directory.GetFiles(Path.Combine(root, "stubs/site/bin"), "site.dll", SearchOption.AllDirectories).First();
-        var start = new ProcessStartInfo("dotnet", [siteDll]) { RedirectStandardOutput = true };
+        var start = new ProcessStartInfo("dotnet", [Built("site")]) { RedirectStandardOutput = true };
         start.Environment["SITE_URL"] = Site;
         start.Environment["API_URL"] = Api;
         start.Environment["SHOP_URL"] = Shop;
@@ -46,6 +43,14 @@ public sealed class AppFixture : IAsyncLifetime
         Phone = await Phone.StartAsync(data);
         await Until(async () => (await Phone.ScreenAsync()).Contains("海淘首页"));
         FirstScreen = await Phone.ScreenAsync();
+    }
+
+    /// <summary>The built program of a stand-in project under stubs/.</summary>
+    public static string Built(string project)
+    {
+        var root = AppContext.BaseDirectory;
+        while (!File.Exists(Path.Combine(root, "solmetra.sln"))) root = Path.GetDirectoryName(root);
+        return Directory.GetFiles(Path.Combine(root, "stubs", project, "bin"), project + ".dll", SearchOption.AllDirectories).First();
     }
 
     static bool Listening(int port)

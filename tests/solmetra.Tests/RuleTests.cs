@@ -88,10 +88,7 @@ public class DeviceProcessTests
 {
     static async Task<(int Code, string Output)> Run(string data, string commands, params string[] options)
     {
-        var root = AppContext.BaseDirectory;
-        while (!File.Exists(Path.Combine(root, "solmetra.sln"))) root = Path.GetDirectoryName(root);
-        var device = Directory.GetFiles(Path.Combine(root, "stubs/device/bin"), "device.dll", SearchOption.AllDirectories).First();
-        var start = new ProcessStartInfo("dotnet", [device, "--data", data, .. options]) { RedirectStandardInput = true, RedirectStandardOutput = true };
+        var start = new ProcessStartInfo("dotnet", [AppFixture.Built("device"), "--data", data, .. options]) { RedirectStandardInput = true, RedirectStandardOutput = true };
         using var process = Process.Start(start);
         var output = process.StandardOutput.ReadToEndAsync();
         await process.StandardInput.WriteAsync(commands);
