@@ -42,22 +42,22 @@ namespace MauiAndroidHost
         public static void Show(IWindow window)
         {
             var controlsWindow = (Window)window;
+            var context = new MauiContext(new PlatformServices(MauiApplication.Current.Services));
             var host = new WindowHost();
-            host.SetMauiContext(new MauiContext(new PlatformServices(MauiApplication.Current.Services)));
+            host.SetMauiContext(context);
             controlsWindow.Handler = host;
             window.FrameChanged(new Rect(0, 0, ScreenWidth, ScreenHeight));
-            Attach(controlsWindow.Page);
+            Attach(controlsWindow.Page, context);
             controlsWindow.PropertyChanged += (s, e) =>
             {
-                if (e.PropertyName == nameof(Window.Page)) Attach(controlsWindow.Page);
+                if (e.PropertyName == nameof(Window.Page)) Attach(controlsWindow.Page, context);
             };
         }
 
         /// <summary>Gives the page a handler whose MauiContext holds the app's services, and each web view in it a Chromium one.</summary>
-        public static void Attach(Element page)
+        static void Attach(Element page, IMauiContext context)
         {
             if (page == null) return;
-            var context = new MauiContext(IPlatformApplication.Current?.Services ?? Application.Current.Handler?.MauiContext?.Services ?? MauiApplication.Current.Services);
             if (page is VisualElement visual && visual.Handler == null)
             {
                 var host = new PageHost();
