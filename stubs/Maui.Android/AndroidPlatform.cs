@@ -38,19 +38,30 @@ namespace MauiAndroidHost
         static void SetDefault(Type type, string setter, params object[] values) =>
             type.GetMethod(setter, BindingFlags.Static | BindingFlags.NonPublic | BindingFlags.Public).Invoke(null, values);
 
+        /// <summary>The app's MauiContext: its application, window, pages and web views share it.</summary>
+        public static IMauiContext Context { get; private set; }
+
+        /// <summary>Gives the application its handler before any activity starts, as MauiApplication.OnCreate does.</summary>
+        public static void Create(IServiceProvider services, IApplication application)
+        {
+            Context = new MauiContext(new PlatformServices(services));
+            var host = new ApplicationHost();
+            host.SetMauiContext(Context);
+            ((Application)application).Handler = host;
+        }
+
         /// <summary>Shows the window: its page, and each page it is given later, get handlers.</summary>
         public static void Show(IWindow window)
         {
             var controlsWindow = (Window)window;
-            var context = new MauiContext(new PlatformServices(MauiApplication.Current.Services));
             var host = new WindowHost();
-            host.SetMauiContext(context);
+            host.SetMauiContext(Context);
             controlsWindow.Handler = host;
             window.FrameChanged(new Rect(0, 0, ScreenWidth, ScreenHeight));
-            Attach(controlsWindow.Page, context);
+            Attach(controlsWindow.Page, Context);
             controlsWindow.PropertyChanged += (s, e) =>
             {
-                if (e.PropertyName == nameof(Window.Page)) Attach(controlsWindow.Page, context);
+                if (e.PropertyName == nameof(Window.Page)) Attach(controlsWindow.Page, Context);
             };
         }
 
@@ -127,6 +138,12 @@ namespace MauiAndroidHost
                     : (services as IKeyedServiceProvider)?.GetKeyedService(serviceType, serviceKey);
             public object GetRequiredKeyedService(Type serviceType, object serviceKey) =>
                 GetKeyedService(serviceType, serviceKey) ?? throw new InvalidOperationException($"No service {serviceType}");
+        }
+
+        sealed class ApplicationHost : ElementHandler<IApplication, object>
+        {
+            public ApplicationHost() : base(new PropertyMapper<IApplication, ApplicationHost>()) { }
+            protected override object CreatePlatformElement() => new object();
         }
 
         sealed class WindowHost : ElementHandler<IWindow, object>

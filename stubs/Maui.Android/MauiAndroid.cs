@@ -1,5 +1,5 @@
 // Stand-in for MAUI's Android layer (Microsoft.Maui on net-android): MauiApplication builds the
-// app, MauiAppCompatActivity creates its window and passes stop/resume to it, plus the helpers
+// app and gives it its handler, MauiAppCompatActivity creates its window and passes stop/resume to it, plus the helpers
 // that the app's files name (MauiWebChromeClient, ContextExtensions.GetActivity, CurrentActivity).
 using Android.App;
 using Android.OS;
@@ -24,6 +24,7 @@ namespace Microsoft.Maui
             var app = CreateMauiApp();
             Services = app.Services;
             Application = Services.GetRequiredService<IApplication>();
+            MauiAndroidHost.AndroidPlatform.Create(Services, Application);
             base.OnCreate();
         }
     }

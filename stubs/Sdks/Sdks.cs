@@ -37,7 +37,7 @@ namespace CN.Jpush.Android.Service
 
 namespace Com.Umeng.Umlink
 {
-    /// <summary>U-Link: hands a link's query to the listener.</summary>
+    /// <summary>U-Link: hands a link's query to the listener once the link is resolved, later, on the main thread.</summary>
     public static class MobclickLink
     {
         public static void HandleUMLinkURI(Context context, global::Android.Net.Uri uri, IUMLinkListener listener)
@@ -48,7 +48,9 @@ namespace Com.Umeng.Umlink
             var parameters = new JavaDictionary<string, string>();
             foreach (var key in query.AllKeys.Where(k => k != null))
                 parameters[key] = query[key];
-            listener.OnLink(link.AbsolutePath, parameters);
+            var main = SynchronizationContext.Current;
+            if (main == null) listener.OnLink(link.AbsolutePath, parameters);
+            else main.Post(_ => listener.OnLink(link.AbsolutePath, parameters), null);
         }
     }
 }

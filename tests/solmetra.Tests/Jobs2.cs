@@ -1,6 +1,4 @@
 using System.Web;
-using Activity = Android.App.Activity;
-using Android.Content;
 using Android.Content.PM;
 using CN.Jpush.Android.Api;
 using Com.Umeng.Socialize;
@@ -170,9 +168,10 @@ public partial class Jobs
         await AppFixture.Until(async () => !(await Screen()).Contains("back.png"));
 
         // At a cold start the link comes with the intent that creates the activity.
-        var activity = new Activity { Intent = new Intent(Intent.ActionView, Android.Net.Uri.Parse($"haitaomi://open?page={Uri.EscapeDataString(Site + "/agent")}")) };
-        await OnUi(() => new DeeplinkActivityLifecycleCallbacks().OnActivityCreated(activity, null));
-        await UntilUrl(Site + "/agent");
+        var (_, output) = await DeviceProcessTests.Run(Directory.CreateTempSubdirectory("device-").FullName, "wait 5000\nscreen\nquit\n", "--link", DeviceProcessTests.StoreLink);
+        Assert.Contains("label  Shop Two", output);
+        Assert.Contains($"web    HTWebView {Shop}/shop2/product/3 ", output);
+        Assert.Contains("button 加入购物车", output);
     }
 
     [Fact]

@@ -86,7 +86,9 @@ public class ServiceRuleTests(AppFixture app)
 [Collection("app")]
 public class DeviceProcessTests
 {
-    static async Task<(int Code, string Output)> Run(string data, string commands, params string[] options)
+    internal static readonly string StoreLink = $"haitaomi://open?page={Uri.EscapeDataString(AppFixture.Shop + "/shop2/product/3")}&storeid=2&storename=Shop%20Two&storelink={Uri.EscapeDataString(AppFixture.Shop + "/shop2/")}";
+
+    internal static async Task<(int Code, string Output)> Run(string data, string commands, params string[] options)
     {
         var start = new ProcessStartInfo("dotnet", [AppFixture.Built("device"), "--data", data, .. options]) { RedirectStandardInput = true, RedirectStandardOutput = true };
         using var process = Process.Start(start);
@@ -98,13 +100,13 @@ public class DeviceProcessTests
     }
 
     [Fact]
-    public async Task Declining_consent_ends_the_app_and_agreeing_and_the_login_are_kept_across_a_restart()
+    public async Task Declining_consent_ends_the_app_and_agreeing_and_the_login_are_kept_across_a_restart_after_a_deep_link()
     {
         var data = Directory.CreateTempSubdirectory("device-").FullName;
         var (code, output) = await Run(data, "wait 3000\ntap 不同意\nwait 30000\nscreen\n", "--fresh");
         Assert.Equal(0, code);
         Assert.DoesNotContain("page WebViewPage", output);
-        await Run(data, "wait 3000\ntap 同意\nclick #login\nwait 1500\nquit\n");
+        await Run(data, $"wait 3000\ntap 同意\nclick #login\nwait 1500\nopen {StoreLink}\nwait 2000\nquit\n");
         (code, output) = await Run(data, "wait 3000\nscreen\nclick #member\nquit\n");
         Assert.Contains("[push] badge 0", output);
         Assert.DoesNotContain("button 同意", output);
