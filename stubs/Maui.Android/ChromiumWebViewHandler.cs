@@ -2,6 +2,7 @@
 // PuppeteerSharp, one page (in its own window) per web view, with Android's navigation hooks.
 using System.Text.Encodings.Web;
 using System.Text.Json;
+using System.Text.Json.Nodes;
 using Microsoft.Maui.Handlers;
 using PuppeteerSharp;
 using IBrowser = PuppeteerSharp.IBrowser;
@@ -26,13 +27,27 @@ namespace MauiAndroidHost
                     [
                         "--no-sandbox", "--disable-gpu", "--disable-quic", "--no-first-run",
                         "--disable-background-networking", "--disable-component-update", "--disable-sync",
-                        // The web view's data (cookies too) stays in the app's data folder, as on a phone.
-                        "--user-data-dir=" + (AndroidPlatform.DataFolder == null
-                            ? Directory.CreateTempSubdirectory("chromium-").FullName
-                            : Path.Combine(AndroidPlatform.DataFolder, "webview")),
+                        "--user-data-dir=" + Profile(),
                         "--disable-features=BackForwardCache",
                     ],
                 });
+        }
+
+        /// <summary>The web view's data (cookies too) stays in the app's data folder, as on a phone.</summary>
+        static string Profile()
+        {
+            if (AndroidPlatform.DataFolder == null) return Directory.CreateTempSubdirectory("chromium-").FullName;
+            var folder = Path.Combine(AndroidPlatform.DataFolder, "webview");
+            // Android's WebView keeps cookies without an expiry date until the app removes them;
+            // Chromium keeps them across a restart when it restores its last session (its tabs are dropped:
+            // the app opens its own pages).
+            var profile = Directory.CreateDirectory(Path.Combine(folder, "Default")).FullName;
+            if (Directory.Exists(Path.Combine(profile, "Sessions"))) Directory.Delete(Path.Combine(profile, "Sessions"), true);
+            var file = Path.Combine(profile, "Preferences");
+            var preferences = File.Exists(file) ? JsonNode.Parse(File.ReadAllText(file)) : new JsonObject();
+            (preferences["session"] ??= new JsonObject())["restore_on_startup"] = 1;
+            File.WriteAllText(file, preferences.ToJsonString());
+            return folder;
         }
 
         public static async Task CloseAsync()
