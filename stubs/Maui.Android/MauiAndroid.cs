@@ -1,6 +1,7 @@
 // Stand-in for MAUI's Android layer (Microsoft.Maui on net-android): MauiApplication builds the
-// app and gives it its handler, MauiAppCompatActivity creates its window and passes stop/resume to it, plus the helpers
-// that the app's files name (MauiWebChromeClient, ContextExtensions.GetActivity, CurrentActivity).
+// app and gives it its handler, MauiAppCompatActivity creates its window and passes stop/resume to
+// it, plus the helpers that the app's files name (MauiWebChromeClient, ContextExtensions.GetActivity,
+// CurrentActivity).
 using Android.App;
 using Android.OS;
 using Android.Runtime;
