@@ -58,27 +58,27 @@ namespace MauiAndroidHost
             host.SetMauiContext(Context);
             controlsWindow.Handler = host;
             window.FrameChanged(new Rect(0, 0, ScreenWidth, ScreenHeight));
-            Attach(controlsWindow.Page, Context);
+            Attach(controlsWindow.Page);
             controlsWindow.PropertyChanged += (s, e) =>
             {
-                if (e.PropertyName == nameof(Window.Page)) Attach(controlsWindow.Page, Context);
+                if (e.PropertyName == nameof(Window.Page)) Attach(controlsWindow.Page);
             };
         }
 
         /// <summary>Gives the page a handler whose MauiContext holds the app's services, and each web view in it a Chromium one.</summary>
-        static void Attach(Element page, IMauiContext context)
+        static void Attach(Element page)
         {
             if (page == null) return;
             if (page is VisualElement visual && visual.Handler == null)
             {
                 var host = new PageHost();
-                host.SetMauiContext(context);
+                host.SetMauiContext(Context);
                 visual.Handler = host;
             }
             foreach (var webView in Descendants(page).OfType<WebView>().Where(w => w.Handler == null))
             {
                 var handler = new ChromiumWebViewHandler(Ui);
-                handler.SetMauiContext(context);
+                handler.SetMauiContext(Context);
                 webView.Handler = handler;
             }
         }

@@ -42,7 +42,8 @@ namespace MauiAndroidHost
             // Chromium keeps them across a restart when it restores its last session (its tabs are dropped:
             // the app opens its own pages).
             var profile = Directory.CreateDirectory(Path.Combine(folder, "Default")).FullName;
-            if (Directory.Exists(Path.Combine(profile, "Sessions"))) Directory.Delete(Path.Combine(profile, "Sessions"), true);
+            var sessions = Path.Combine(profile, "Sessions");
+            if (Directory.Exists(sessions)) Directory.Delete(sessions, true);
             var file = Path.Combine(profile, "Preferences");
             var preferences = File.Exists(file) ? JsonNode.Parse(File.ReadAllText(file)) : new JsonObject();
             (preferences["session"] ??= new JsonObject())["restore_on_startup"] = 1;
@@ -260,23 +261,16 @@ namespace MauiAndroidHost
         void Run(Func<IPage, Task> operation)
         {
             var page = View.Page;
-            lock (this)
-                queue = queue.ContinueWith(async _ =>
-                {
-                    try { await operation(await page); }
-                    catch (Exception e) { Console.Error.WriteLine($"[webview] {e.Message}"); }
-                }).Unwrap();
+            lock (this) queue = queue.ContinueWith(_ => Attempt(page, operation)).Unwrap();
         }
 
         /// <summary>Runs the operation on the page at once (once the page exists), beside the queued ones.</summary>
-        void Now(Func<IPage, Task> operation)
+        void Now(Func<IPage, Task> operation) => _ = Attempt(View.Page, operation);
+
+        static async Task Attempt(Task<IPage> page, Func<IPage, Task> operation)
         {
-            async Task RunAsync()
-            {
-                try { await operation(await View.Page); }
-                catch (Exception e) { Console.Error.WriteLine($"[webview] {e.Message}"); }
-            }
-            _ = RunAsync();
+            try { await operation(await page); }
+            catch (Exception e) { Console.Error.WriteLine($"[webview] {e.Message}"); }
         }
 
         void Evaluate(EvaluateJavaScriptAsyncRequest request)

@@ -157,8 +157,7 @@ public partial class Jobs
     public async Task Job10_deep_links_open_a_store_page_or_a_plain_page()
     {
         await Home();
-        var product = Uri.EscapeDataString(Shop + "/shop2/product/3");
-        await App.Phone.OpenAsync($"haitaomi://open?page={product}&storeid=2&storename=Shop%20Two&storelink={Uri.EscapeDataString(Shop + "/shop2/")}");
+        await App.Phone.OpenAsync(DeviceProcessTests.StoreLink);
         await UntilUrl(Shop + "/shop2/product/3");
         await UntilScreen("label  Shop Two");
         await AppFixture.Until(() => Task.FromResult(!Vm.DetailPage.DirectlyOpen));
