@@ -107,12 +107,13 @@ public static class MauiProgram
             "WebChromeClient",
             (handler, view, args) =>
             {
-                handler.PlatformView.Settings.MixedContentMode = Android.Webkit.MixedContentHandling.AlwaysAllow;
-                handler.PlatformView.Settings.SetGeolocationEnabled(true);
-                handler.PlatformView.Settings.JavaScriptCanOpenWindowsAutomatically = true;
+                var platformView = (Android.Webkit.WebView)handler.PlatformView;
+                platformView.Settings.MixedContentMode = Android.Webkit.MixedContentHandling.AlwaysAllow;
+                platformView.Settings.SetGeolocationEnabled(true);
+                platformView.Settings.JavaScriptCanOpenWindowsAutomatically = true;
                 //enable JavaScript
-                handler.PlatformView.Settings.JavaScriptEnabled = true;
-                handler.PlatformView.SetWebChromeClient(new MyWebChromeClient(handler));
+                platformView.Settings.JavaScriptEnabled = true;
+                platformView.SetWebChromeClient(new MyWebChromeClient(handler));
               
             }
         );

@@ -210,20 +210,43 @@ namespace Android.App
 
     public class Service : ContextWrapper { }
 
+    /// <summary>A dialog; shown, it stays on the device's screen until one of its buttons is tapped.</summary>
     public class AlertDialog : Java.Lang.Object
     {
+        /// <summary>The dialogs on the screen, the topmost last.</summary>
+        public static List<AlertDialog> Shown { get; } = new();
+
+        public string Message { get; private init; }
+        public List<(string Text, EventHandler<DialogClickEventArgs> Handler)> Buttons { get; } = new();
         public Android.Views.Window Window { get; } = new Android.Views.Window();
         public void SetCancelable(bool flag) { }
-        public void Show() { }
+        public void Show() { lock (Shown) Shown.Add(this); }
+
+        /// <summary>Taps the button with that text: its handler runs and the dialog closes.</summary>
+        public bool Tap(string text)
+        {
+            var button = Buttons.FirstOrDefault(b => b.Text == text);
+            if (button.Text == null) return false;
+            lock (Shown) Shown.Remove(this);
+            button.Handler?.Invoke(this, new DialogClickEventArgs());
+            return true;
+        }
 
         public class Builder : Java.Lang.Object
         {
+            string message;
+            readonly List<(string, EventHandler<DialogClickEventArgs>)> buttons = new();
             public Builder(Context context) { }
-            public Builder SetMessage(Java.Lang.ICharSequence message) => this;
-            public Builder SetMessage(string message) => this;
-            public Builder SetPositiveButton(string text, EventHandler<DialogClickEventArgs> handler) => this;
-            public Builder SetNegativeButton(string text, EventHandler<DialogClickEventArgs> handler) => this;
-            public AlertDialog Create() => new AlertDialog();
+            public Builder SetMessage(Java.Lang.ICharSequence message) { this.message = message?.ToString(); return this; }
+            public Builder SetMessage(string message) { this.message = message; return this; }
+            public Builder SetPositiveButton(string text, EventHandler<DialogClickEventArgs> handler) { buttons.Add((text, handler)); return this; }
+            public Builder SetNegativeButton(string text, EventHandler<DialogClickEventArgs> handler) { buttons.Add((text, handler)); return this; }
+            public AlertDialog Create()
+            {
+                var dialog = new AlertDialog { Message = message };
+                dialog.Buttons.AddRange(buttons);
+                return dialog;
+            }
         }
     }
 }
@@ -294,12 +317,17 @@ namespace Android.Webkit
         public static string GetDefaultUserAgent(Android.Content.Context context) =>
             "Mozilla/5.0 (Linux; Android 14; Pixel 8) AppleWebKit/537.36 (KHTML, like Gecko) Version/4.0 Chrome/126.0.0.0 Mobile Safari/537.36";
         public MixedContentHandling MixedContentMode { get; set; }
+        public bool JavaScriptEnabled { get; set; }
+        public bool JavaScriptCanOpenWindowsAutomatically { get; set; }
+        public void SetGeolocationEnabled(bool flag) { }
     }
 
     public class WebView : Java.Lang.Object
     {
         public Android.Content.Context Context { get; set; }
         public WebSettings Settings { get; } = new WebSettings();
+        public WebChromeClient WebChromeClient { get; private set; }
+        public void SetWebChromeClient(WebChromeClient client) => WebChromeClient = client;
     }
 
     public interface IValueCallback : IJavaObject
@@ -307,10 +335,13 @@ namespace Android.Webkit
         void OnReceiveValue(Java.Lang.Object value);
     }
 
+    /// <summary>The answer to a page's dialog: the web view gives what to do for each.</summary>
     public class JsResult : Java.Lang.Object
     {
-        public void Confirm() { }
-        public void Cancel() { }
+        readonly Action<bool> answer;
+        public JsResult(Action<bool> answer) { this.answer = answer; }
+        public void Confirm() => answer(true);
+        public void Cancel() => answer(false);
     }
 
     public class PermissionRequest : Java.Lang.Object
@@ -433,3 +464,5 @@ namespace Android.Content.Res { public class Resources : Java.Lang.Object { } }
 namespace AndroidX.Browser.Trusted { public class TrustedWebActivityService : Android.App.Service { } }
 namespace AndroidX.Core.App { public class NotificationCompat : Java.Lang.Object { } }
 namespace Com.Google.Android.Material.Button { public class MaterialButton : Java.Lang.Object { } }
+namespace Android.Telecom { public class TelecomManager : Java.Lang.Object { } }
+namespace Java.Net { public class URL : Java.Lang.Object { } }

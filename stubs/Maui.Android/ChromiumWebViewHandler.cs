@@ -59,10 +59,10 @@ namespace MauiAndroidHost
         }
     }
 
-    /// <summary>The platform view: one Chromium page.</summary>
-    public sealed class ChromiumView
+    /// <summary>The platform view: Android's web view, shown by one Chromium page, in the activity in front.</summary>
+    public sealed class ChromiumView : Android.Webkit.WebView
     {
-        internal ChromiumView(Task<IPage> page) { Page = page; }
+        internal ChromiumView(Task<IPage> page) { Page = page; Context = Microsoft.Maui.ApplicationModel.PlatformExtensions.Current; }
         public Task<IPage> Page { get; }
     }
 
@@ -147,11 +147,7 @@ namespace MauiAndroidHost
             var page = await browser.NewPageAsync(new CreatePageOptions { Type = CreatePageType.Window });
             await page.SetViewportAsync(new ViewPortOptions { Width = 412, Height = 820 });
             if (!string.IsNullOrEmpty(userAgent)) await page.SetUserAgentAsync(userAgent);
-            page.Dialog += async (s, e) =>
-            {
-                Console.WriteLine($"[dialog] {e.Dialog.Message}");
-                await e.Dialog.Accept();
-            };
+            page.Dialog += (s, e) => ui.Post(() => OnDialog(page, e.Dialog));
             page.Load += (s, e) => ui.Post(() =>
             {
                 VirtualView?.Navigated(WebNavigationEvent.NewPage, page.Url, WebNavigationResult.Success);
@@ -177,6 +173,25 @@ namespace MauiAndroidHost
                 },
             });
             return page;
+        }
+
+        /// <summary>
+        /// A page's alert or confirm goes to the app's chrome client, as Android's WebView does; where
+        /// there is none, or it doesn't handle the dialog, the dialog is printed and accepted.
+        /// </summary>
+        void OnDialog(IPage page, Dialog dialog)
+        {
+            var result = new Android.Webkit.JsResult(ok => Now(_ => ok ? dialog.Accept() : dialog.Dismiss()));
+            var client = View.WebChromeClient;
+            var handled = dialog.DialogType switch
+            {
+                DialogType.Alert => client?.OnJsAlert(View, page.Url, dialog.Message, result),
+                DialogType.Confirm => client?.OnJsConfirm(View, page.Url, dialog.Message, result),
+                _ => null,
+            };
+            if (handled == true) return;
+            Console.WriteLine($"[dialog] {dialog.Message}");
+            result.Confirm();
         }
 
         /// <summary>A navigation the page started: the app decides, then an allowed web url loads.</summary>
@@ -330,7 +345,11 @@ namespace MauiAndroidHost
         /// <summary>The device's click on the first element the selector finds, as a tap on it.</summary>
         public async Task ClickAsync(string selector)
         {
-            var clicked = await (await View.Page).EvaluateFunctionAsync<bool>("""
+            var page = await View.Page;
+            var dialogOpened = new TaskCompletionSource<bool>();
+            void OnDialogOpened(object sender, DialogEventArgs e) => dialogOpened.TrySetResult(true);
+            page.Dialog += OnDialogOpened;
+            var click = page.EvaluateFunctionAsync<bool>("""
                 s => {
                   const e = document.querySelector(s);
                   if (!e) return false;
@@ -339,11 +358,19 @@ namespace MauiAndroidHost
                   return true;
                 }
                 """, selector);
-            if (!clicked) throw new InvalidOperationException($"No node found for selector: {selector}");
+            // A click that opens a page dialog ends when the dialog is answered: the device goes on meanwhile.
+            var first = await Task.WhenAny(click, dialogOpened.Task);
+            page.Dialog -= OnDialogOpened;
+            if (first == click && !await click) throw new InvalidOperationException($"No node found for selector: {selector}");
         }
 
         public async Task<byte[]> ScreenshotAsync() => await (await View.Page).ScreenshotDataAsync();
 
-        public async Task<string> TitleAsync() => await (await View.Page).GetTitleAsync();
+        /// <summary>The page's title, from the browser's history (an open page dialog pauses the page's script).</summary>
+        public async Task<string> TitleAsync()
+        {
+            var history = (await (await View.Page).Client.SendAsync("Page.getNavigationHistory")).Value;
+            return history.GetProperty("entries")[history.GetProperty("currentIndex").GetInt32()].GetProperty("title").GetString();
+        }
     }
 }

@@ -77,6 +77,9 @@ public sealed class Phone
         lock (AndroidPlatform.Alerts)
             foreach (var (alert, _) in AndroidPlatform.Alerts)
                 screen.AppendLine($"alert {alert.Title}: {alert.Message}\n  button {alert.Accept}\n  button {alert.Cancel}");
+        lock (Android.App.AlertDialog.Shown)
+            foreach (var dialog in Android.App.AlertDialog.Shown)
+                screen.AppendLine($"dialog {dialog.Message}{string.Concat(dialog.Buttons.Select(b => "\n  button " + b.Text))}");
         foreach (var popup in Popup.Opened)
         {
             screen.AppendLine($"popup {popup.GetType().Name}");
@@ -102,6 +105,9 @@ public sealed class Phone
                 open.Answer.TrySetResult(what == open.Alert.Accept);
                 return true;
             }
+        Android.App.AlertDialog dialog;
+        lock (Android.App.AlertDialog.Shown) dialog = Android.App.AlertDialog.Shown.LastOrDefault();
+        if (dialog != null) return dialog.Tap(what);
         var popup = Popup.Opened.LastOrDefault();
         var candidates = popup != null
             ? AndroidPlatform.Descendants(popup).Where(AndroidPlatform.IsShown)

@@ -100,6 +100,9 @@ web.MapGet("/links", () => Html("链接", $"""
     <li><a id="selfredirect" href="/self-redirect">self redirect</a></li>
     <li><a id="popup" href="#" onclick="callAppPopup(); return false;">app popup</a></li>
     </ul>
+    <button id="jsconfirm" onclick="document.title = confirm('确定删除吗？') ? '已确定' : '已取消'">confirm</button>
+    <button id="jsalert" onclick="alert('已提示'); document.title = '已关闭'">alert</button>
+    <button id="version" onclick="document.title = '版本 ' + getAppVersion()">version</button>
     """, $"""<meta property="og:title" content="海淘链接"><meta property="og:image" content="/images/share.png">"""));
 
 web.MapGet("/self-redirect", () => Html("自跳转", "<script>setTimeout(() => location.href = location.href, 300);</script>"));

@@ -262,4 +262,27 @@ public partial class Jobs
         Assert.DoesNotContain("CartManualHTWebView", screen);
         Assert.DoesNotContain("手动加购", screen);
     }
+
+    [Fact]
+    public async Task Job18_page_dialogs_show_the_apps_dialog_and_the_page_gets_the_tapped_button_and_the_app_version()
+    {
+        await Home();
+        await Click("#links");
+        await UntilUrl(Site + "/links");
+        await Click("#jsconfirm");
+        Assert.Contains("dialog 确定删除吗？\n  button 确定\n  button 取消\n", await UntilScreen("dialog"));
+        await Tap("取消");
+        Assert.DoesNotContain("dialog", await UntilScreen("\"已取消\""));
+        await Click("#jsconfirm");
+        await Tap("确定");
+        await UntilScreen("\"已确定\"");
+        await Click("#jsalert");
+        var screen = await UntilScreen("dialog");
+        Assert.Contains("dialog 已提示\n  button 确定\n", screen);
+        Assert.DoesNotContain("button 取消", screen);
+        await Tap("确定");
+        await UntilScreen("\"已关闭\"");
+        await Click("#version");
+        await UntilScreen("\"版本 1.0.0\"");
+    }
 }
