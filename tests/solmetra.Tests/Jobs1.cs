@@ -53,9 +53,7 @@ public partial class Jobs(AppFixture app) : OnDevice(app)
     [Fact]
     public async Task Job03_special_links_are_intercepted()
     {
-        await Home();
-        await Click("#links");
-        await UntilUrl(Site + "/links");
+        await Links();
         Assert.Equal("function", await Js("typeof getAppVersion"));
         Assert.Equal("function", await Js("typeof callAppPopup"));
         Assert.Equal("function", await Js("typeof browserOpenUrl"));

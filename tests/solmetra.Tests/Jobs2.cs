@@ -111,9 +111,7 @@ public partial class Jobs
     [Fact]
     public async Task Job08_site_share_links_open_and_close_the_panel_for_the_site_page()
     {
-        await Home();
-        await Click("#links");
-        await UntilUrl(Site + "/links");
+        await Links();
         await Click("#shareopen");
         await UntilScreen("button 复制链接");
         await Tap("朋友圈");
@@ -134,9 +132,7 @@ public partial class Jobs
     {
         PackageManager.InstalledPackages.Add("com.tencent.mm");
         UMShareAPI.SignedInAccounts["WEIXIN"] = ("wx42", "Alice");
-        await Home();
-        await Click("#links");
-        await UntilUrl(Site + "/links");
+        await Links();
         await Click("#sinalogin");
         await Task.Delay(1000);
         Assert.Equal(Site + "/links", await Url());
@@ -200,9 +196,7 @@ public partial class Jobs
     [Fact]
     public async Task Job12_an_alipay_link_never_loads_and_the_payment_status_is_toasted()
     {
-        await Home();
-        await Click("#links");
-        await UntilUrl(Site + "/links");
+        await Links();
         await Click("#alipay");
         var output = await UntilOutput("[toast] 支付已取消");
         Assert.Contains("[alipay] pay https://mclient.alipay.com/cashier/mobilepay.htm", output);
@@ -266,9 +260,7 @@ public partial class Jobs
     [Fact]
     public async Task Job18_page_dialogs_show_the_apps_dialog_and_the_page_gets_the_tapped_button_and_the_app_version()
     {
-        await Home();
-        await Click("#links");
-        await UntilUrl(Site + "/links");
+        await Links();
         await Click("#jsconfirm");
         Assert.Contains("dialog 确定删除吗？\n  button 确定\n  button 取消\n", await UntilScreen("dialog"));
         await Tap("取消");

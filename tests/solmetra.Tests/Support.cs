@@ -69,6 +69,14 @@ public abstract class OnDevice(AppFixture app)
             .Where(AndroidPlatform.IsShown).Last().EvaluateJavaScriptAsync(script);
 
     /// <summary>The site's home page in the main view, with no panel over it.</summary>
+    /// <summary>The site's page of links, opened from the home page.</summary>
+    protected async Task Links()
+    {
+        await Home();
+        await Click("#links");
+        await UntilUrl(Site + "/links");
+    }
+
     protected async Task Home()
     {
         App.TakeOutput();
