@@ -10,8 +10,6 @@ namespace solmetra.cn;
 
 public class APPUMLinkListener : Java.Lang.Object, IUMLinkListener
 {
-	public nint Handle { get; set; }
-
 	public void OnError(string message)
 	{
 		
@@ -24,16 +22,16 @@ public class APPUMLinkListener : Java.Lang.Object, IUMLinkListener
 
 	public void OnLink(string path, IDictionary<string, string> parameters)
 	{
-		if (parameters != null && parameters["page"] != null)
+		if (parameters != null && parameters.ContainsKey("page") && parameters["page"] != null)
 		{
 			string storeId = "";
 			string storeLink = "";
 			string storeName = "";
 			try
 			{
-				storeId = parameters["storeid"];
-				storeName = parameters["storename"];
-				storeLink = parameters["storelink"];
+				storeId = parameters.TryGetValue("storeid", out var id) ? id : "";
+				storeName = parameters.TryGetValue("storename", out var name) ? name : "";
+				storeLink = parameters.TryGetValue("storelink", out var link) ? link : "";
 			}
 			catch(Exception)
 			{

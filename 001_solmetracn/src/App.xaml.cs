@@ -99,14 +99,13 @@ namespace solmetra.cn
             // 确保参数存在
             if (!string.IsNullOrEmpty(urlLink))
             {
-                urlLink = HttpUtility.UrlDecode(urlLink);
                 if (string.IsNullOrEmpty(storeUrl))
                 {
                     GoToWebURL(urlLink);
                 }
                 else
                 {
-                    NavigateToUrlLink(WebUtility.UrlDecode(urlLink), storeId, storeName, storeUrl);
+                    NavigateToUrlLink(urlLink, storeId, storeName, storeUrl);
                 }
             }
         }

@@ -29,8 +29,8 @@ public class DeeplinkActivityLifecycleCallbacks : Java.Lang.Object, Android.App.
     }
 
     /// <summary>
-    /// The intent is checked on every resume, so returning to the same activity repeats link
-    /// handling and navigation.
+    /// The intent is checked on every resume; a view link's data is cleared once it is handled,
+    /// so returning to the same activity does not repeat it.
     /// </summary>
     public void OnActivityResumed(Activity activity)
     {
@@ -46,6 +46,7 @@ public class DeeplinkActivityLifecycleCallbacks : Java.Lang.Object, Android.App.
             var url = intent.DataString;
             // 导航到相应页面
             ((App)MauiApplication.Current.Application).NavigateToDeepLink(url);
+            intent.SetData(null);
         }
     }
 

@@ -40,7 +40,7 @@ public class HTWebView : WebView
             var cookies = _cookies.Split(';').SelectMany(kvp =>
             {
                 var dictionary = new Dictionary<string, string>();
-                dictionary.Add(kvp.Split('=')[0].Trim(), kvp.Split('=')[1].Trim());
+                dictionary.Add(kvp.Split('=', 2)[0].Trim(), kvp.Split('=', 2).ElementAtOrDefault(1)?.Trim() ?? "");
                 return dictionary;;
             });
             var cookieContainer = new CookieContainer();
@@ -48,7 +48,8 @@ public class HTWebView : WebView
             {
                 cookieContainer.Add(new Cookie(kvp.Key, kvp.Value, "/", AddressConfig.WebHost));
             });
-            this.Eval("document.cookie = '" + _cookies+"'");
+            this.Cookies = cookieContainer;
+            foreach (var cookie in _cookies.Split(';')) this.Eval("document.cookie = '" + cookie.Trim() + "'");
         }
 
     }
@@ -63,7 +64,7 @@ public class HTWebView : WebView
             var cookies = _cookies.Split(';').SelectMany(kvp =>
             {
                 var dictionary = new Dictionary<string, string>();
-                dictionary.Add(kvp.Split('=')[0].Trim(), kvp.Split('=')[1].Trim());
+                dictionary.Add(kvp.Split('=', 2)[0].Trim(), kvp.Split('=', 2).ElementAtOrDefault(1)?.Trim() ?? "");
                 return dictionary; ;
             });
             if (cookies.Any(r => r.Key == "htMberId"))
@@ -83,7 +84,7 @@ public class HTWebView : WebView
             var cookies = _cookies.Split(';').SelectMany(kvp =>
             {
                 var dictionary = new Dictionary<string, string>();
-                dictionary.Add(kvp.Split('=')[0].Trim(), kvp.Split('=')[1].Trim());
+                dictionary.Add(kvp.Split('=', 2)[0].Trim(), kvp.Split('=', 2).ElementAtOrDefault(1)?.Trim() ?? "");
                 return dictionary; ;
             });
             if (cookies.Any(r => r.Key == "sId"))
@@ -453,7 +454,7 @@ public class HTWebView : WebView
 
         for (const text of texts) {
             const textLength = text.length;
-            if (currentLength + textLength > maxLength) {
+            if (currentLength + textLength > maxLength && currentGroup.length > 0) {
                 groups.push(currentGroup);
                 currentGroup = [];
                 currentLength = 0;

@@ -62,7 +62,8 @@ public class MainActivity : MauiAppCompatActivity
 
         if (MyWebChromeClient._filePathCallback != null)
         {
-            new ResultCallback(MyWebChromeClient._filePathCallback, MyWebChromeClient._photoURI).OnReceiveValue(null);
+            if (resultCode != Result.Ok) MyWebChromeClient._filePathCallback.OnReceiveValue(null);
+            else new ResultCallback(MyWebChromeClient._filePathCallback, MyWebChromeClient._photoURI).OnReceiveValue(data?.Data == null ? null : new Android.Net.Uri[] { data.Data });
             MyWebChromeClient._filePathCallback = null;
         }
 

@@ -133,16 +133,15 @@ public partial class WebViewPage : ContentPage
         _webViewPageViewModel.ShowSharePannel = false;
         _webViewPageViewModel.IsWelsalixShare = false;
         _webViewPageViewModel.IsShowBottomAdditionalAction = false;
-        // A second back press inside the delay window exits. The cookie save is only dispatched,
-        // so it is not awaited before Quit and Exit run.
+        // A second back press inside the delay window exits, once the cookies are saved.
         if (_doubleBackToExitPressedOnce)
         {
             Dispatcher.Dispatch(async () =>
             {
                 await webView.SaveCookiesToLocalStoreAsync();
+                Microsoft.Maui.Controls.Application.Current?.Quit();
+                System.Environment.Exit(0);
             });
-            Microsoft.Maui.Controls.Application.Current?.Quit();
-            System.Environment.Exit(0);
             return true;
         }
         // The first press also steps back in web history when possible, and arms the exit flag for

@@ -58,7 +58,8 @@ namespace Android.Content
         public Intent(string action) { Action = action; }
         public Intent(string action, Android.Net.Uri data) { Action = action; Data = data; }
         public string Action { get; set; }
-        public Android.Net.Uri Data { get; set; }
+        public Android.Net.Uri Data { get; private set; }
+        public Intent SetData(Android.Net.Uri data) { Data = data; return this; }
         public string DataString => Data?.ToString();
         public Intent PutExtra(string name, Java.Lang.Object value) => this;
         public ComponentName ResolveActivity(PackageManager pm) => null;

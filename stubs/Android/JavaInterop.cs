@@ -167,13 +167,6 @@ namespace Java.Lang
 
 namespace Android.Runtime
 {
-    /// <summary>A java.util.HashMap seen from C#: a missing key reads as null, as Java's get does.</summary>
-    public class JavaDictionary<K, V> : Dictionary<K, V>, IDictionary<K, V>
-    {
-        V IDictionary<K, V>.this[K key]
-        {
-            get => TryGetValue(key, out var value) ? value : default;
-            set => this[key] = value;
-        }
-    }
+    /// <summary>A java.util.HashMap seen from C#: as in .NET for Android, reading a missing key throws KeyNotFoundException.</summary>
+    public class JavaDictionary<K, V> : Dictionary<K, V> { }
 }

@@ -98,12 +98,6 @@ namespace MauiAndroidHost
             {
                 [nameof(IWebView.Source)] = (h, v) => v.Source?.Load((ChromiumWebViewHandler)h),
                 [nameof(IWebView.UserAgent)] = (h, v) => ((ChromiumWebViewHandler)h).Run(p => p.SetUserAgentAsync(v.UserAgent ?? "")),
-                [nameof(IWebView.Cookies)] = (h, v) =>
-                {
-                    // Set to null after the view is shown, the web view's cookies are cleared.
-                    if (v.Cookies == null && ((ChromiumWebViewHandler)h).shown)
-                        ((ChromiumWebViewHandler)h).Run(p => p.Client.SendAsync("Network.clearBrowserCookies"));
-                },
             };
 
         public static readonly new CommandMapper<IWebView, IWebViewHandler> CommandMapper =
@@ -124,7 +118,6 @@ namespace MauiAndroidHost
         readonly List<Task> evaluations = new();
         readonly List<string> allowed = new();
         Task queue = Task.CompletedTask;
-        bool shown;
 
         public ChromiumWebViewHandler(UiThread ui) : base(Mapper, CommandMapper) { this.ui = ui; }
 
@@ -132,12 +125,6 @@ namespace MauiAndroidHost
 
         /// <summary>The url the page shows now.</summary>
         public string Url => View.Page.IsCompletedSuccessfully ? View.Page.Result.Url : null;
-
-        public override void SetVirtualView(IView view)
-        {
-            base.SetVirtualView(view);
-            shown = true;
-        }
 
         protected override object CreatePlatformView() => new ChromiumView(OpenPageAsync(VirtualView?.UserAgent));
 

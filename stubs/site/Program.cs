@@ -158,10 +158,10 @@ shopPages.MapGet("/amazon/dp/{id}", async (HttpContext c, string id) =>
         $"<meta property=\"og:title\" content=\"Widget {id}\">");
 });
 
-shopPages.MapGet("/shop2/", () => Html("Shop Two", string.Join(" ", new[] { "1", "2", "3", "4", "5" }.Select(n => $"<a id=\"p{n}\" href=\"/shop2/product/{n}\">Item {n}</a>"))));
+shopPages.MapGet("/shop2/", () => Html("Shop Two", string.Join(" ", new[] { "1", "2", "3", "4", "5", "6" }.Select(n => $"<a id=\"p{n}\" href=\"/shop2/product/{n}\">Item {n}</a>"))));
 shopPages.MapGet("/shop2/product/{n}", (string n) =>
 {
-    var answer = n switch { "2" => "210", "3" => "220", "4" => "230", "5" => "manual", _ => "1" };
+    var answer = n switch { "2" => "210", "3" => "220", "4" => "230", "5" => "manual", "6" => "500", _ => "1" };
     return Html($"Item {n}", Product($"Item {n}", answer), $"<meta property=\"og:title\" content=\"Item {n}\"><meta property=\"og:image\" content=\"{shop}/img/item{n}.png\">");
 });
 

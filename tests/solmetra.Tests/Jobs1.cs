@@ -103,6 +103,7 @@ public partial class Jobs(AppFixture app) : OnDevice(app)
         await AppFixture.Until(() => Task.FromResult(JPushInterface.Alias == "1001"));
         Assert.Contains("1001", JPushInterface.Tags);
         Assert.Contains("htMberId=1001", Preferences.Get("saved_cookies", ""));
+        Assert.True(await OnUi(() => Vm.GetMemberIDfromCookie()));
 
         await Click("#logout");
         await UntilUrl(Site + "/logout");

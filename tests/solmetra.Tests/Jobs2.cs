@@ -39,7 +39,7 @@ public partial class Jobs
     [Fact]
     public async Task Job06_add_to_cart_answers_a_spec_a_currency_or_a_not_for_sale_item_with_its_toast()
     {
-        foreach (var (item, toast) in new[] { ("2", "请选择规格"), ("3", "请选择价格的货币单位"), ("4", "不可以购买的商品") })
+        foreach (var (item, toast) in new[] { ("2", "请选择规格"), ("3", "请选择价格的货币单位"), ("4", "不可以购买的商品"), ("6", "提交商品上架申请失败,请稍后重试") })
         {
             await OpenStorePage("2", "/shop2/", $"#p{item}", $"/shop2/product/{item}");
             await UntilScreen("button 加入购物车");
@@ -97,7 +97,7 @@ public partial class Jobs
         var screen = await UntilScreen("button 复制链接");
         Assert.Contains("button 朋友圈", screen);
         Assert.DoesNotContain("button 微博", screen);
-        var link = $"{Site}/hub?storeid=2&storename=Shop Two&storeurl={Shop}&page={HttpUtility.UrlEncode(Shop + "/shop2/product/1?from=1001")}";
+        var link = $"{Site}/hub?storeid=2&storename=Shop+Two&storeurl={HttpUtility.UrlEncode(Shop)}&page={HttpUtility.UrlEncode(Shop + "/shop2/product/1?from=1001")}";
         await Tap("复制链接");
         await UntilOutput("[toast] 复制链接成功");
         Assert.Equal(link, await Clipboard.GetTextAsync());
@@ -121,6 +121,11 @@ public partial class Jobs
         await UntilScreen("button 复制链接");
         await Click("#shareclose");
         await AppFixture.Until(async () => !(await Screen()).Contains("复制链接"));
+        await Js("document.querySelector('meta[property=\"og:image\"]').remove()");
+        await Click("#shareopen");
+        await UntilScreen("button 复制链接");
+        await Tap("朋友圈");
+        await UntilOutput($"[share] WEIXIN_CIRCLE url={link} title=海淘链接 text=亲，这件商品优购猫有卖哦，运费便宜时效快，推荐给你。 thumb=\n");
         await Click("#shareopen");
         await UntilScreen("button 复制链接");
         await Tap("关闭");
@@ -131,13 +136,13 @@ public partial class Jobs
     public async Task Job09_social_login_with_a_signed_in_app_account_logs_in_on_the_site()
     {
         PackageManager.InstalledPackages.Add("com.tencent.mm");
-        UMShareAPI.SignedInAccounts["WEIXIN"] = ("wx42", "Alice");
+        UMShareAPI.SignedInAccounts["WEIXIN"] = ("wx42", "Alice & Bo");
         await Links();
         await Click("#sinalogin");
         await Task.Delay(1000);
         Assert.Equal(Site + "/links", await Url());
         await Click("#wechatlogin");
-        await UntilUrl(Site + "/wechatlogin?uid=wx42&name=Alice");
+        await UntilUrl(Site + "/wechatlogin?uid=wx42&name=Alice+%26+Bo");
         await UntilOutput("[toast] 登录成功");
         UMShareAPI.SignedInAccounts.Clear();
         await Home();
@@ -163,10 +168,13 @@ public partial class Jobs
         await AppFixture.Until(async () => !(await Screen()).Contains("back.png"));
 
         // At a cold start the link comes with the intent that creates the activity.
-        var (_, output) = await DeviceProcessTests.Run(Directory.CreateTempSubdirectory("device-").FullName, "wait 5000\nscreen\nquit\n", "--link", DeviceProcessTests.StoreLink);
+        // A later link, and one without a page, leave the start link behind.
+        var later = $"open haitaomi://open?x=1\nopen haitaomi://open?page={Uri.EscapeDataString(Site + "/mypage")}\nwait 3000\nscreen\n";
+        var (_, output) = await DeviceProcessTests.Run(Directory.CreateTempSubdirectory("device-").FullName, "wait 5000\nscreen\n" + later + "quit\n", "--link", DeviceProcessTests.StoreLink);
         Assert.Contains("label  Shop Two", output);
         Assert.Contains($"web    HTWebView {Shop}/shop2/product/3 ", output);
         Assert.Contains("button 加入购物车", output);
+        Assert.Contains($"web    HTWebView {Site}/mypage ", output);
     }
 
     [Fact]
@@ -249,6 +257,7 @@ public partial class Jobs
         Preferences.Set("saved_cookies", "htMberId=777; sId=S777");
         await OnUi(() => WeakReferenceMessenger.Default.Send(new CheckManualCartWebViewLogin("")));
         await AppFixture.Until(async () => (await OnUi(() => cart.EvaluateJavaScriptAsync("document.cookie"))).Contains("htMberId=777"));
+        Assert.Contains("sId=S777", await OnUi(() => cart.EvaluateJavaScriptAsync("document.cookie")));
         Preferences.Set("saved_cookies", saved);
 
         await Tap("close.png");

@@ -35,6 +35,7 @@ public partial class Jobs
         Assert.Equal("首页", bar.SelectedTabItem.Title);
 
         var cart = bar.Items[1];
+        Assert.Single(cart.GestureRecognizers);
         await OnUi(() => typeof(TapGestureRecognizer).GetMethod("SendTapped", BindingFlags.Instance | BindingFlags.NonPublic)
             .Invoke(cart.GestureRecognizers.OfType<TapGestureRecognizer>().First(), [cart, null]));
         Assert.Equal("购物车", bar.SelectedTabItem.Title);
@@ -126,8 +127,11 @@ public partial class Jobs
         await UntilScreen($"HTWebView {Shop}/shop2/product/1 ");
         var web = AndroidPlatform.Descendants(car).OfType<WebView>().Single();
         await AppFixture.Until(() => Task.FromResult(web.CanGoBack));
-        Assert.True(await App.Phone.BackAsync());
+        var back = AndroidPlatform.Descendants(car).OfType<ImageButton>().First(b => ((FileImageSource)b.Source).File == "back.png");
+        await OnUi(() => ((IButton)back).Clicked());
         await UntilScreen($"HTWebView {Shop}/shop2/ ");
+        Assert.True(await App.Phone.BackAsync());
+        await UntilScreen($"HTWebView {Site}/?appstartup=1 ");
         Services.GetRequiredService<IAPIService>().SetViewModel((WebViewPageViewModel)main.BindingContext);
         await OnUi(() => Application.Current.Windows[0].Page = main);
     }

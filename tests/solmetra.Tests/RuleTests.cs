@@ -49,6 +49,8 @@ public class ServiceRuleTests(AppFixture app)
         var client = new WebApiClient(Options.Create(new WebApiClientOptions { BaseAddress = AppFixture.Api, htId = "YOUR_HT_ID", htPwd = "wrong" }), NullLogger<WebApiClient>.Instance);
         var api = new HtAPIService(client);
         Assert.False(await api.Login());
+        var (_, refused) = await WebApiClientTests.Exchange(c => new HtAPIService(c).Login(), 200, """{"responseCode":0,"httpStatusCode":401}""");
+        Assert.False(refused);
         var favourite = await client.PostAsync<solmetra.cn.Models.FavoriteStoreRequestModel, solmetra.cn.Models.BaseResponseModel>("/bkmk", new() { htMberId = "1001", storeId = "1" });
         Assert.Null(favourite);
     }
@@ -66,6 +68,8 @@ public class ServiceRuleTests(AppFixture app)
             Assert.Contains($"[toast] {toast}", app.TakeOutput());
         }
         PayTask.AnswerForTest("6001");
+        Assert.False(await handler.TryHandleUrlAsync(AppFixture.Site + "/cart"));
+        Assert.DoesNotContain("[toast]", app.TakeOutput());
     }
 
     [Fact]

@@ -68,7 +68,6 @@ public abstract class OnDevice(AppFixture app)
         AndroidPlatform.Descendants(Application.Current.Windows[0].Page).OfType<WebView>()
             .Where(AndroidPlatform.IsShown).Last().EvaluateJavaScriptAsync(script);
 
-    /// <summary>The site's home page in the main view, with no panel over it.</summary>
     /// <summary>The site's page of links, opened from the home page.</summary>
     protected async Task Links()
     {
@@ -77,6 +76,7 @@ public abstract class OnDevice(AppFixture app)
         await UntilUrl(Site + "/links");
     }
 
+    /// <summary>The site's home page in the main view, with no panel over it.</summary>
     protected async Task Home()
     {
         App.TakeOutput();

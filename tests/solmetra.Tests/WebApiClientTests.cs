@@ -21,6 +21,8 @@ public class WebApiClientTests
         public string htMberId { get; set; } = "m1";
         public Part Owner { get; set; } = new() { Name = "n1" };
         public Part[] tags { get; set; } = [new() { Name = "a" }, null, new() { Name = "c" }];
+        public List<string> names { get; set; } = ["x", "y"];
+        public int[] counts { get; set; } = [3];
         public byte[] html { get; set; } = Encoding.UTF8.GetBytes("<html></html>");
         public byte[] file { get; set; } = [0x89, 0x50, 0x4E, 0x47];
         public byte[] other { get; set; } = [1];
@@ -29,10 +31,10 @@ public class WebApiClientTests
         public string missing { get; set; }
     }
 
-    sealed record Received(string Method, string ContentType, string Authorization, string Body);
+    internal sealed record Received(string Method, string ContentType, string Authorization, string Body);
 
     /// <summary>Runs the call against a local server that answers with the status and body, and hands back what it received.</summary>
-    static async Task<(Received Request, T Result)> Exchange<T>(Func<WebApiClient, Task<T>> call, int status = 200, string reply = """{"responseCode":1}""")
+    internal static async Task<(Received Request, T Result)> Exchange<T>(Func<WebApiClient, Task<T>> call, int status = 200, string reply = """{"responseCode":1}""")
     {
         var probe = new TcpListener(IPAddress.Loopback, 0);
         probe.Start();
@@ -67,6 +69,8 @@ public class WebApiClientTests
         Assert.Contains("\r\n\r\na\r\n", Part("\"tags[0][Name]\""));
         Assert.Contains("\r\n\r\nc\r\n", Part("\"tags[2][Name]\""));
         Assert.DoesNotContain("tags[1]", request.Body);
+        Assert.Contains("\r\n\r\ny\r\n", Part("\"names[1]\""));
+        Assert.Contains("\r\n\r\n3\r\n", Part("\"counts[0]\""));
         Assert.Matches("filename=h[0-9a-f]{32}\\.html", Part("html"));
         Assert.Matches("filename=f[0-9a-f]{32}\\.png", Part("file"));
         Assert.Contains("filename=other", Part("other"));

@@ -34,8 +34,7 @@ namespace solmetra.cn.Commands
         /// </summary>
         public async void Execute(object? parameter)
         {
-            // Any exception, from the request or the result toast, ends in the fixed toast in the
-            // catch block.
+            // Any exception, from the request or the result toast, ends in the failure toast.
             try
             {
                 var result = await _apiService.AddStoreFavorite();
@@ -53,7 +52,7 @@ namespace solmetra.cn.Commands
             }
             catch (Exception ex)
             {
-                await Toast.Make("123123", ToastDuration.Short, 16).Show();
+                await Toast.Make("收藏失败", ToastDuration.Short, 16).Show();
             }
         }
 

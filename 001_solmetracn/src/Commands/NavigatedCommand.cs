@@ -25,7 +25,7 @@ namespace solmetra.cn.Commands
                 // and not ignored. It runs the full check, not just the element check.
                 if (_viewModel.IsLoading && !string.IsNullOrEmpty(_viewModel.DetailPage.PageURL) && !_viewModel.IsInIgnoreURLs(_viewModel.DetailPage.PageURL))
                 {
-                    CheckDetailPageAsync(_viewModel.DetailPage.PageURL, false);
+                    await CheckDetailPageAsync(_viewModel.DetailPage.PageURL, false);
                     _viewModel.HtWebView.ChangeAddress();
                     _viewModel.HtWebView.ChangeAddressMacys();
                 }

@@ -238,6 +238,8 @@ public class NavigatingCommand
                 _viewModel.CurrentURL = new UrlWebViewSource { Url = storeUrl };
                 return false;
             }
+            _viewModel.IsLoading = false;
+            return false;
         }
 
         if (!String.IsNullOrEmpty(redirectUrl))

@@ -19,6 +19,8 @@ public class OnTopbarBackButtonCommand : ICommand
         return _viewModel.HtWebView.CanGoBack;
     }
 
+    public void RaiseCanExecuteChanged() => CanExecuteChanged?.Invoke(this, EventArgs.Empty);
+
     public void Execute(object? parameter)
     {
         if (_viewModel.HtWebView.CanGoBack)

@@ -32,7 +32,7 @@ public class ShareItemCommand : ICommand
             _viewModel.ShareTitle = await _viewModel.HtWebView.EvaluateJavaScriptAsync("(document.querySelector('meta[property=\"og:title\"]') || {}).content;");
             _viewModel.ShareImageURL = await _viewModel.HtWebView.EvaluateJavaScriptAsync("(document.querySelector('meta[property=\"og:image\"]') || {}).content;");
 
-            if (!_viewModel.ShareImageURL.StartsWith("http"))
+            if (_viewModel.ShareImageURL?.StartsWith("http") == false)
             {
                 _viewModel.ShareImageURL = $"{AddressConfig.WebUrl}/{_viewModel.ShareImageURL.TrimStart('/')}";
             }
@@ -71,7 +71,7 @@ public class ShareItemCommand : ICommand
             encodeURL = HttpUtility.UrlEncode(ulr + "?from=" + _viewModel.HTMberId);
         }
 
-        var linkUrlStr = $"{AddressConfig.WebUrl}/hub?storeid={_viewModel.DetailPage.StoreId}&storename={_viewModel.DetailPage.StoreName}&storeurl={urlString}&page={encodeURL}";
+        var linkUrlStr = $"{AddressConfig.WebUrl}/hub?storeid={_viewModel.DetailPage.StoreId}&storename={HttpUtility.UrlEncode(_viewModel.DetailPage.StoreName)}&storeurl={HttpUtility.UrlEncode(urlString)}&page={encodeURL}";
 
         var shareTitle = _viewModel.ShareTitle;
         var shareContent = "亲，这件商品优购猫有卖哦，运费便宜时效快，推荐给你。";

@@ -49,6 +49,7 @@ public partial class CustomTabBar : ContentView
         for (int i = 0; i < _tabs.Count; i++)
         {
             var tabItem = _tabs[i];
+            tabItem.GestureRecognizers.Clear();
             var tap = new TapGestureRecognizer();
             tap.Tapped += (s, e) =>
             {

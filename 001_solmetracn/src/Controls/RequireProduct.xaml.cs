@@ -18,11 +18,11 @@ public partial class RequireProduct : ContentView
     /// Pastes clipboard text into the link box when there is any; a clipboard without text leaves
     /// the box unchanged.
     /// </summary>
-    private void Button_Clicked(object sender, EventArgs e)
+    private async void Button_Clicked(object sender, EventArgs e)
     {
         if (Clipboard.HasText)
         {
-            var link = Clipboard.GetTextAsync().Result;
+            var link = await Clipboard.GetTextAsync();
             txtRequestProductLink.Text = link;
         }
     }

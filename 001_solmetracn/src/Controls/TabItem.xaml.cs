@@ -116,8 +116,7 @@ public partial class TabItem : ContentView
             propertyChanged: OnVisableChanged);
 
     /// <summary>
-    /// Set only by the caller; SetSelected does not update it, so the colour callbacks rely on
-    /// whoever sets it.
+    /// Set by SetSelected; the colour callbacks follow it.
     /// </summary>
     public bool IsSelected { get; set; }
 
@@ -188,6 +187,7 @@ public partial class TabItem : ContentView
     /// </summary>
     public async void SetSelected(bool isSelected,bool executeCommand=true)
     {
+        IsSelected = isSelected;
         lblTitle.TextColor = isSelected ? SelectedColor : UnselectedColor;
         IconColor = isSelected ? SelectedColor : UnselectedColor;
         imageColor.TintColor = isSelected ? SelectedColor : UnselectedColor;

@@ -1,5 +1,6 @@
 using System;
 using System.Collections.Generic;
+using System.Web;
 using Android.Runtime;
 using CommunityToolkit.Mvvm.Messaging;
 using Com.Umeng.Socialize.Bean;
@@ -16,7 +17,7 @@ namespace solmetra.cn.Share
         {
             var uid = data["uid"];
             var name = data["name"];
-            var wechat_login_url = AddressConfig.WebUrl + "/wechatlogin" + "?uid=" + uid + "&name=" + name;
+            var wechat_login_url = AddressConfig.WebUrl + "/wechatlogin" + "?uid=" + HttpUtility.UrlEncode(uid) + "&name=" + HttpUtility.UrlEncode(name);
             WeakReferenceMessenger.Default.Send(new WechatLoginSuccessMessage(wechat_login_url));
         }
         public void OnAuthError(SHARE_MEDIA p0, int p1, Java.Lang.Throwable p2)

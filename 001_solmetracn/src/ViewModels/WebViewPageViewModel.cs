@@ -170,16 +170,18 @@ namespace solmetra.cn.ViewModels
         /// then after 8 more, about 9 s in all, a timeout message carrying the URL is sent and
         /// loading is cleared.
         /// </summary>
+        private int _loadingWatch;
         private async Task AutoCloseLoading()
         {
-
+            // Only the watcher of the latest load acts on it.
+            var watch = ++_loadingWatch;
             if (!string.IsNullOrEmpty(DetailPage.PageURL))
             {
                 await Task.Delay(1000);
-                if (IsLoading)
+                if (IsLoading && watch == _loadingWatch)
                 {
                     await Task.Delay(8*1000);
-                    if (IsLoading)
+                    if (IsLoading && watch == _loadingWatch)
                     {
                         WeakReferenceMessenger.Default.Send(new LoadingTimeOutMessage(DetailPage.PageURL));
                         // Setting false here does not start another watcher, since only true does.
@@ -423,6 +425,7 @@ namespace solmetra.cn.ViewModels
                 // twice fires each handler twice.
                 _hTWebView.Navigating += HtWebView_Navigating;
                 _hTWebView.Navigated += HtWebView_Navigated;
+                _hTWebView.PropertyChanged += (s, e) => { if (e.PropertyName == nameof(WebView.CanGoBack)) ((OnTopbarBackButtonCommand)OnTopBackCommand).RaiseCanExecuteChanged(); };
 
             }
 
@@ -462,8 +465,7 @@ namespace solmetra.cn.ViewModels
 	    }
 
         /// <summary>
-        /// Parses document.cookie as "name=value; name=value" pairs. A string with no ';' is
-        /// treated as having no cookies, so a single cookie is never read.
+        /// Parses document.cookie as "name=value; name=value" pairs; true when a member id is found.
         /// </summary>
         public async Task<bool> GetMemberIDfromCookie()
         {
@@ -473,17 +475,16 @@ namespace solmetra.cn.ViewModels
                 return false;
             }
 
-            if (!(res.Contains(';') && res.Contains("=")))
+            if (!res.Contains("="))
             {
                 return false;
             }
 
-            // Each pair is split at '='; a value holding '=' is cut at its first '=', and a part
-            // without '=' throws.
+            // Each pair is split at its first '='; a part without '=' has an empty value.
             var cookies = res.Split(';').SelectMany(r =>
             {
                 var d = new Dictionary<string, string>();
-                d.Add(r.Split('=')[0].Trim(), r.Split('=')[1].Trim());
+                d.Add(r.Split('=', 2)[0].Trim(), r.Split('=', 2).ElementAtOrDefault(1)?.Trim() ?? "");
                 return d;
             });
 
@@ -509,8 +510,7 @@ namespace solmetra.cn.ViewModels
                 this.apiService.Login();
             }
 
-            // Returns true when no member id was found, not when one was found.
-            return string.IsNullOrEmpty(this.HTMberId);
+            return !string.IsNullOrEmpty(this.HTMberId);
         }
 
 

@@ -29,9 +29,9 @@ namespace solmetra.cn.services
             {
                 var screenshot = await Screenshot.CaptureAsync();
                 using var stream = await screenshot.OpenReadAsync(ScreenshotFormat.Png);
-                var bitmap = SKBitmap.Decode(stream); // 解码成 SKBitmap
-                screenByte = bitmap.Encode(SKEncodedImageFormat.Png, 100)  // 编码为 PNG 格式
-                                    .ToArray();
+                using var bitmap = SKBitmap.Decode(stream); // 解码成 SKBitmap
+                using var png = bitmap.Encode(SKEncodedImageFormat.Png, 100);  // 编码为 PNG 格式
+                screenByte = png.ToArray();
             }
             //处理三个参数
             var htSsnId = _viewModel.HTSsnId;
@@ -92,7 +92,7 @@ namespace solmetra.cn.services
             }
             else
             {
-                return new Tuple<bool, string>(true, "");
+                return new Tuple<bool, string>(false, "");
             }
         }
 
@@ -121,7 +121,7 @@ namespace solmetra.cn.services
                     _viewModel.ForceUpdate(nameof(_viewModel.HideStoreMenu));
                 }
             }
-            return true;
+            return loginResult.httpStatusCode == 200;
         }
         public async Task<bool> RemoveStoreFavorite()
         {

@@ -30,9 +30,8 @@ namespace solmetra.cn.services
         {
             System.Diagnostics.Debug.WriteLine($"WebViewPaymentHandler: 检查URL - {url}");
             
-            // Only null or empty URLs skip payment; any other URL is passed to Pay without further
-            // checks.
-            if (string.IsNullOrEmpty(url))
+            // Only Alipay cashier URLs are passed to Pay.
+            if (string.IsNullOrEmpty(url) || !url.Contains("mclient.alipay.com"))
             {
                 System.Diagnostics.Debug.WriteLine("WebViewPaymentHandler: URL为空，继续WebView加载");
                 return false;

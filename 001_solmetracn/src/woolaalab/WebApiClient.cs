@@ -81,12 +81,12 @@ public class WebApiClient(IOptions<WebApiClientOptions> options, ILogger<WebApiC
                 }
             }
 
-            var request = new HttpRequestMessage(method, url)
+            using var request = new HttpRequestMessage(method, url)
             {
                 Content = httpContent
             };
 
-            var response = await _httpClient.SendAsync(request);
+            using var response = await _httpClient.SendAsync(request);
             if (response.IsSuccessStatusCode)
             {
                 var responseContent = await response.Content.ReadAsStringAsync();
@@ -153,8 +153,9 @@ public class WebApiClient(IOptions<WebApiClientOptions> options, ILogger<WebApiC
                 foreach (var item in enumerable)
                 {
                     // Items are named "tags[0]", "tags[1]" and so on. A null item adds no part but
-                    // still uses up its index.
-                    AddPropertiesToFormData(item, formData, $"{name}[{index++}]");
+                    // still uses up its index; a string or number item is a part of its own.
+                    if (item is string || item is ValueType) formData.Add(new StringContent(item.ToString()), $"{name}[{index++}]");
+                    else AddPropertiesToFormData(item, formData, $"{name}[{index++}]");
                 }
             }
             else if (value != null && value.GetType().IsClass && value is not string)

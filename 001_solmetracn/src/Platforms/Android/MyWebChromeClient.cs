@@ -37,7 +37,7 @@ namespace solmetra.cn.Platforms.Android
         //上传文件
         public override bool OnShowFileChooser(WebView webView, IValueCallback filePathCallback, WebChromeClient.FileChooserParams fileChooserParams)
         {
-            if (Permissions.CheckStatusAsync<Permissions.Camera>().Result != PermissionStatus.Granted)
+            if (fileChooserParams.IsCaptureEnabled && Permissions.CheckStatusAsync<Permissions.Camera>().Result != PermissionStatus.Granted)
             {
                 var customDialog = new AlertDialog.Builder(webView.Context);
                 // 创建 SpannableStringBuilder 对象
@@ -90,11 +90,13 @@ namespace solmetra.cn.Platforms.Android
                                 takePictureIntent.PutExtra(MediaStore.ExtraOutput, photoURI);
                                 _photoURI = photoURI;
                                 ((Activity)webView.Context).StartActivityForResult(takePictureIntent, 0);
+                                return true;
                             }
                         }
                     }
                 }
-                return true;
+                _filePathCallback = null;
+                return false;
             }
             else
             {
